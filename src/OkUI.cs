@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class OkUI : OkCancelUI
+{
+    public override void OnCloseUI()
+    {
+        MonoSingleton<UIManager>.instance.Remove<OkUI>();
+    }
+}
