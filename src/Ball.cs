@@ -303,7 +303,7 @@ public class Ball : HSNotification
 
             }
 
-            MonoSingleton<HSNotiManager>.instance.Notify(NotifyType.NT_Goal, tThis.position);
+            MonoSingleton<HSNotiManager>.instance.Notify<Vector3>(NotifyType.NT_Goal, tThis.position);
 
             goalEuler = tThis.localEulerAngles;
         }
@@ -322,7 +322,7 @@ public class Ball : HSNotification
 
                 GameData.challengeInfo.stage = index;
 
-                MonoSingleton<HSNotiManager>.instance.Notify(NotifyType.NT_Goal, tThis.position);
+                MonoSingleton<HSNotiManager>.instance.Notify<Vector3>(NotifyType.NT_Goal, tThis.position);
 
                 goalEuler = tThis.localEulerAngles;
             }

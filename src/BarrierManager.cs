@@ -25,7 +25,7 @@ public class BarrierManager : MonoSingleton<BarrierManager>
         // Because everything is hidden first, a stage with BT_Null ends with no barrier visible.
         Init();
 
-        if (_Stage.BarrierType == BarrierType.BT_Null)
+        if (_Stage.BarrierType == BarrierType.BT_None)
             return;
 
         var tBarrier = GetBarrier(_Stage.BarrierType);

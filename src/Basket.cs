@@ -20,8 +20,8 @@ public class Basket : HSNotification
 
     public int index = 0;
     public bool appear = false;
-    BarrierType barrierType = BarrierType.BT_Not;
-    MoveType moveType = MoveType.MT_Null;
+    BarrierType barrierType = BarrierType.BT_None;
+    MoveType moveType = MoveType.MT_None;
     float moveSec = 0f;
     IEnumerator coroutineMove = null;
     GameObject trajectory = null;
@@ -143,7 +143,7 @@ public class Basket : HSNotification
 
     public void SetBasket()
     {
-        if (BarrierType.BT_Basket != barrierType)
+        if (BarrierType.BT_None != barrierType)
         {
             return;
         }
@@ -399,7 +399,7 @@ public class Basket : HSNotification
     internal override void OnChallengeRestart()
     {
         GameData.ChallengeDetailInfo _Info = MonoSingleton<ChallengeManager>.instance.GetChallengeDetailInfo(GameData.challengeInfo.currentType);
-        cChallengeGame _Loader = MonoSingleton<DataTableManager>.instance.ChallengeGame.FindAll(o => BarrierType.BT_Basket == o.BarrierType && o.ChallengeGameType == GameData.challengeInfo.currentType && o.Stage == _Info.stage)[index];
+        cChallengeGame _Loader = MonoSingleton<DataTableManager>.instance.ChallengeGame.FindAll(o => BarrierType.BT_None == o.BarrierType && o.ChallengeGameType == GameData.challengeInfo.currentType && o.Stage == _Info.stage)[index];
         
         //! 목표였다면
         if (index == GameData.challengeInfo.stage)
@@ -471,7 +471,7 @@ public class Basket : HSNotification
             else
             {
                 GameData.ChallengeDetailInfo _Info = MonoSingleton<ChallengeManager>.instance.GetChallengeDetailInfo(GameData.challengeInfo.currentType);
-                cChallengeGame _Loader = MonoSingleton<DataTableManager>.instance.ChallengeGame.FindAll(o => BarrierType.BT_Basket == o.BarrierType && o.ChallengeGameType == GameData.challengeInfo.currentType && o.Stage == _Info.stage)[index];
+                cChallengeGame _Loader = MonoSingleton<DataTableManager>.instance.ChallengeGame.FindAll(o => BarrierType.BT_None == o.BarrierType && o.ChallengeGameType == GameData.challengeInfo.currentType && o.Stage == _Info.stage)[index];
 
                 if (1 == index)
                 {

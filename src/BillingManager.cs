@@ -62,7 +62,7 @@ public class BillingManager : MonoSingleton<BillingManager>,IStoreListener
 
         if (storeController == null)
         {
-            Debug.Log(ConstStrings.DebugMessage("결제 상품 초기화 및 추가가 제대로 되지 않았음(storeController == null)"));
+            Debug.Log(Utils_Base.DebugMessage("결제 상품 초기화 및 추가가 제대로 되지 않았음(storeController == null)"));
             return;
         }
 
@@ -70,14 +70,14 @@ public class BillingManager : MonoSingleton<BillingManager>,IStoreListener
 
         Product product = storeController.products.WithID(pInfo.key);
 
-        Debug.Log(ConstStrings.DebugMessage("결제 시도 버튼 누름" , pInfo.key , product != null));
-        Debug.Log(ConstStrings.DebugMessage("product 가 널이 아니라면 이것이 보일 것이다" , product.availableToPurchase));
+        Debug.Log(Utils_Base.DebugMessage("결제 시도 버튼 누름" , pInfo.key , product != null));
+        Debug.Log(Utils_Base.DebugMessage("product 가 널이 아니라면 이것이 보일 것이다" , product.availableToPurchase));
 
         try
         {
             if (product != null && product.availableToPurchase)
             {
-                Debug.Log(ConstStrings.DebugMessage("결제 잘 되고 있음"));
+                Debug.Log(Utils_Base.DebugMessage("결제 잘 되고 있음"));
                 storeController.InitiatePurchase(product);
             }
             else
@@ -95,7 +95,7 @@ public class BillingManager : MonoSingleton<BillingManager>,IStoreListener
 
     public void RestorePurchase()
     {
-        Debug.Log(ConstStrings.DebugMessage("RestorePurchase"));
+        Debug.Log(Utils_Base.DebugMessage("RestorePurchase"));
     }
     
 
@@ -130,7 +130,7 @@ public class BillingManager : MonoSingleton<BillingManager>,IStoreListener
     public void OnInitializeFailed(InitializationFailureReason error)
     {
         InitCB(false);
-        Debug.Log(ConstStrings.DebugMessage("결제 초기화 실패 이벤트"));
+        Debug.Log(Utils_Base.DebugMessage("결제 초기화 실패 이벤트"));
     }
 
 
@@ -143,7 +143,7 @@ public class BillingManager : MonoSingleton<BillingManager>,IStoreListener
 
         PurchaseResult(pInfo.type);
 
-        Debug.Log(ConstStrings.DebugMessage("결제 잘 됐음 이벤트"));
+        Debug.Log(Utils_Base.DebugMessage("결제 잘 됐음 이벤트"));
 
         return PurchaseProcessingResult.Complete;
     }
@@ -151,7 +151,7 @@ public class BillingManager : MonoSingleton<BillingManager>,IStoreListener
     public void OnPurchaseFailed(Product i, PurchaseFailureReason p)
     {
         BillingCB(false, p.ToString());
-        Debug.Log(ConstStrings.DebugMessage("결제 실패 이벤트", p, i.transactionID));
+        Debug.Log(Utils_Base.DebugMessage("결제 실패 이벤트", p, i.transactionID));
 
     }
 
@@ -161,7 +161,7 @@ public class BillingManager : MonoSingleton<BillingManager>,IStoreListener
         extensionProvider = extensions;
 
         InitCB(true);
-        Debug.Log(ConstStrings.DebugMessage("초기화 잘 됨 이벤트"));
+        Debug.Log(Utils_Base.DebugMessage("초기화 잘 됨 이벤트"));
     }
 
 

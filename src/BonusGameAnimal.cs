@@ -22,6 +22,7 @@ public class BonusGameAnimal : MonoBehaviour
 
         Vector3 _Pos = collision.transform.position;
         MonoSingleton<HSNotiManager>.instance.Notify<Vector2>(NotifyType.NT_AttackBonusAnimal, new Vector2(_Pos.x, _Pos.y));
+        GameUtils_Common.StartCoroutine(true, this, ResetCoroutine(), ref resetCoroutine);
     }
 
     IEnumerator ResetCoroutine()

@@ -1,5 +1,3 @@
-using Boomlagoon.JSON;
-using SA.iOS.Contacts;
 using System;
 using System.Collections;
 using System.Collections.Generic;

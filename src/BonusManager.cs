@@ -194,17 +194,17 @@ public class BonusManager : MonoSingleton<BonusManager>
             switch (GameData.bonusInfo.nextBonusType)
             {
                 case BonusType.BT_X2:
-                    return MonoSingleton<DataTableManager>.instance.Bonus.Find(o => o.BonusType == BonusType.BT_X6).HexColor.ToColor();
+                    return GameUtils_Common.ToColor(MonoSingleton<DataTableManager>.instance.Bonus.Find(o => o.BonusType == BonusType.BT_X6).HexColor);
                 case BonusType.BT_X4:
-                    return MonoSingleton<DataTableManager>.instance.Bonus.Find(o => o.BonusType == BonusType.BT_X2).HexColor.ToColor();
+                    return GameUtils_Common.ToColor(MonoSingleton<DataTableManager>.instance.Bonus.Find(o => o.BonusType == BonusType.BT_X2).HexColor);
                 case BonusType.BT_X6:
-                    return MonoSingleton<DataTableManager>.instance.Bonus.Find(o => o.BonusType == BonusType.BT_X4).HexColor.ToColor();
+                    return GameUtils_Common.ToColor(MonoSingleton<DataTableManager>.instance.Bonus.Find(o => o.BonusType == BonusType.BT_X4).HexColor);
                 case BonusType.BT_Wait:
                     long remainSec = GameData.bonusInfo.nextTick - GameUtils_Common.GetCurTick();
 
                     if (remainSec > 0)
                     {
-                        return MonoSingleton<DataTableManager>.instance.Bonus.Find(o => o.BonusType == BonusType.BT_X6).HexColor.ToColor();
+                        return GameUtils_Common.ToColor(MonoSingleton<DataTableManager>.instance.Bonus.Find(o => o.BonusType == BonusType.BT_X6).HexColor);
                     }
 
                     return new Color32(0, 0, 0, 255);

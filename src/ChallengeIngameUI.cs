@@ -1,11 +1,8 @@
-using Boomlagoon.JSON;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityStandardAssets._2D;
-using UnityStandardAssets.Effects;
 
 public class ChallengeIngameUI : HSNotification
 {

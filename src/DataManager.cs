@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
-using UnityEngine.SocialPlatforms.GameCenter;
 using GooglePlayGames.BasicApi.SavedGame;
 using Assets.SimpleAndroidNotifications;
 using Newtonsoft.Json;

@@ -23,20 +23,20 @@ public class FirebaseManager : MonoSingleton<FirebaseManager>
 
             if (signTask.IsCanceled)
             {
-                Debug.Log(ConstStrings.DebugMessage("파이어 베이스 연결 취소 " ));
+                Debug.Log(Utils_Base.DebugMessage("파이어 베이스 연결 취소 " ));
 
                 return;
             }
             if (signTask.IsFaulted)
             {
-                Debug.Log(ConstStrings.DebugMessage("파이어 베이스 연결 실패"));
+                Debug.Log(Utils_Base.DebugMessage("파이어 베이스 연결 실패"));
 
 
                 return;
             }
 
             FirebaseUser newUser = signTask.Result;
-            Debug.Log(ConstStrings.DebugMessage("파이어 베이스 연결 성공" , newUser.DisplayName, newUser.UserId));
+            Debug.Log(Utils_Base.DebugMessage("파이어 베이스 연결 성공" , newUser.DisplayName, newUser.UserId));
 
 
         });
@@ -48,7 +48,7 @@ public class FirebaseManager : MonoSingleton<FirebaseManager>
     {
 
         //파이어베이스 이벤트 보내기
-        Debug.Log(ConstStrings.DebugMessage("파이어 베이스 이벤트 " , Firebase.FirebaseApp.CheckDependencies()));
+        Debug.Log(Utils_Base.DebugMessage("파이어 베이스 이벤트 " , Firebase.FirebaseApp.CheckDependencies()));
         if (Firebase.FirebaseApp.CheckDependencies() == Firebase.DependencyStatus.Available)
         {
             FirebaseAnalytics.LogEvent(_Log);

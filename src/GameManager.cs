@@ -79,7 +79,7 @@ public class GameManager : MonoSingleton<GameManager>
             return;
         }
 
-        if (ball.GetBallState() != Ball.BallState.Ready)
+        if (ball.GetBallState() != Ball.BallState.BS_READY)
         {
             return;
         }
@@ -557,7 +557,7 @@ public class GameManager : MonoSingleton<GameManager>
 
         GameObject prefabObj = _Ice ? iceObj : fishObj;
 
-        Transform ice = _Root.AddChild<Transform>(prefabObj);
+        Transform ice = GameUtils_Common.AddChild<Transform>(_Root, prefabObj);
         ice.localPosition += new Vector3(randomX, randomY, 0);
 
         GameUtils_Tween.TweenScale(ice, Vector2.one * 1.5f, 0.5f);
@@ -573,11 +573,11 @@ public class GameManager : MonoSingleton<GameManager>
 
                 if (_Added && _Ice)
                 {
-                    Routine_Wallet.AddIce();
+                    Routine_Wallet.AddIce(true, 1);
                 }
                 else if (_Added && !_Ice)
                 {
-                    Routine_Wallet.AddFish();
+                    Routine_Wallet.AddFish(true, 1);
                 }
                 return;
             });

@@ -191,12 +191,12 @@ public class GameUI : HSNotification
 
     public void OnBuyNoAds()
     {
-        MonoSingleton<BillingManager>.instance.Billing(BillingManager.ProductNameType.RemoveAds);
+        MonoSingleton<BillingManager>.instance.Billing(BillingManager.ProductNameType.RemoveAds, null);
     }
 
     public void OnBuyStar()
     {
-        MonoSingleton<BillingManager>.instance.Billing(BillingManager.ProductNameType.Ice1000);
+        MonoSingleton<BillingManager>.instance.Billing(BillingManager.ProductNameType.Ice1000, null);
     }
 
     public void OnSuperGuideLine()

@@ -26,7 +26,7 @@ public class GameUtils_Tween {
         GameUtils_Common.StartCoroutine(MonoSingleton<GameManager>.instance, TweenPositionTimer(_MoveObj, _Destinatin.position, _MoveSec, _CB), ref tweenPositionTimer);
     }
 
-    public static void TweenPosition(Transform _MoveObj, Vector3 _WorldPos, float _MoveSec, System.Action _CB) {
+    public static void TweenPosition(Transform _MoveObj, Vector3 _WorldPos, float _MoveSec, System.Action _CB = null) {
         GameUtils_Common.StartCoroutine(MonoSingleton<GameManager>.instance, TweenPositionTimer(_MoveObj, _WorldPos, _MoveSec, _CB), ref tweenPositionTimer);
     }
 
@@ -60,7 +60,7 @@ public class GameUtils_Tween {
         }
     }
 
-    public static void TweenScale(Transform _TurnObj, Vector3 _LocalScale, float _TurnSec, System.Action _CB) {
+    public static void TweenScale(Transform _TurnObj, Vector3 _LocalScale, float _TurnSec, System.Action _CB = null) {
         GameUtils_Common.StartCoroutine(MonoSingleton<GameManager>.instance, TweenScaleTimer(_TurnObj, _LocalScale, _TurnSec, _CB), ref tweenScaleTimer);
     }
 
@@ -95,7 +95,7 @@ public class GameUtils_Tween {
         }
     }
     
-    public static void TweenAngle(Transform _TurnObj, Vector3 _LocalAngle, float _TurnSec, System.Action _CB) {
+    public static void TweenAngle(Transform _TurnObj, Vector3 _LocalAngle, float _TurnSec, System.Action _CB = null) {
         GameUtils_Common.StartCoroutine(MonoSingleton<GameManager>.instance, TweenAngleTimer(_TurnObj, _LocalAngle, _TurnSec, _CB), ref tweenAngleTimer);
     }
 

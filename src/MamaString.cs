@@ -15,3 +15,13 @@ public class MamaString
         return tString;
     }
 }
+
+public static class MamaStringType
+{
+    public const int ALL_FISH = 100;
+}
+
+public static class STUIndex
+{
+    public const int UI_Main_Push = 101;
+}

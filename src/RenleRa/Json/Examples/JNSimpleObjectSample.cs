@@ -159,4 +159,10 @@ namespace RenleRa.Json.Examples
         /// </summary>
         public string SubClassStringValue { get; set; }
     }
+
+    public enum JNObjectType
+    {
+        BaseClass,
+        SubClass
+    }
 }
