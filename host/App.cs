@@ -21,6 +21,9 @@ public static class App
 	{
 		Engine.Reset();
 		PlayerPrefs.Reload();
+		// A new process: the game's static state (GameData and the like) starts from its initial values.
+		foreach (var type in typeof(GameData).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters && t.TypeInitializer != null))
+			type.TypeInitializer.Invoke(null, null);
 		if (!registered) { registered = true; Scenes.Register(); Prefabs.Register(); }
 		Engine.LoadScene(scene);
 		Run(FrameTime);

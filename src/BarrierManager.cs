@@ -22,7 +22,7 @@ public class BarrierManager : MonoSingleton<BarrierManager>
 
     public void SetNextBarrier(cStage _Stage)
     {
-        // Because everything is hidden first, a stage with BT_Null ends with no barrier visible.
+        // Because everything is hidden first, a stage with BT_None ends with no barrier visible.
         Init();
 
         if (_Stage.BarrierType == BarrierType.BT_None)
