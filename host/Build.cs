@@ -66,5 +66,5 @@ public static class B
 	});
 
 	/// <summary>Registers a plain prefab at path.</summary>
-	public static void Prefab(string path, Func<GameObject> build) => Engine.RegisterPrefab(path, build);
+	public static GameObject Prefab(string path, Func<GameObject> build) => Engine.RegisterPrefab(path, build);
 }

@@ -56,8 +56,8 @@ public static partial class Prefabs
 		B.Screen<ChallengeIngameUI>("UI/Challenge/ChallengeIngameUI", (ui, root) =>
 		{
 			Buttons(root, ui, "CloseUIButton");
-			ui.basketObj = Basket;
-			ui.scoreIconObj = ScoreIcon;
+			ui.basketObj = BasketPrefab;
+			ui.scoreIconObj = ScoreIconPrefab;
 			ui.barrierInfoList = barriers;
 			ui.titleText = B.Text(root, "Title");
 			foreach (var t in challengeTypes)

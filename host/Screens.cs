@@ -67,7 +67,7 @@ public static partial class Prefabs
 			ui.scoreText = B.Text(root, "ScoreText", "0");
 			ui.scoreText.gameObject.AddComponent<global::Gradient>();
 			ui.bestScore = Label(root, "BestScore", 21);
-			ui.scoreIconObj = ScoreIcon;
+			ui.scoreIconObj = ScoreIconPrefab;
 
 			ui.gameStartPopup = B.UI("GameStartPopup", root);
 			var menu = B.UI("Menu", ui.gameStartPopup.transform).transform;
