@@ -26,7 +26,16 @@ namespace UnityEngine
 {
     public static class Social
     {
-        public static ISocialPlatform Active { get; set; }
+        // Until a platform is activated, the engine's own platform: a local user who is not signed in.
+        public static ISocialPlatform Active { get; set; } = new Local();
         public static ILocalUser localUser => Active.localUser;
+
+        class Local : ISocialPlatform, ILocalUser
+        {
+            public ILocalUser localUser => this;
+            public string userName => "";
+            public bool authenticated => false;
+            public void Authenticate(Action<bool> callback) => callback(false);
+        }
     }
 }
