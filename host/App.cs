@@ -22,8 +22,15 @@ public static class App
 		Engine.Reset();
 		PlayerPrefs.Reload();
 		// A new process: the game's static state (GameData and the like) starts from its initial values.
+		// (Reflection's Invoke runs a type initializer only once: a dynamic method calls it again.)
 		foreach (var type in typeof(GameData).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters && t.TypeInitializer != null))
-			type.TypeInitializer.Invoke(null, null);
+		{
+			var rerun = new System.Reflection.Emit.DynamicMethod("cctor", null, Type.EmptyTypes, type.Module, true);
+			var il = rerun.GetILGenerator();
+			il.Emit(System.Reflection.Emit.OpCodes.Call, type.TypeInitializer);
+			il.Emit(System.Reflection.Emit.OpCodes.Ret);
+			rerun.Invoke(null, null);
+		}
 		if (!registered) { registered = true; Scenes.Register(); Prefabs.Register(); }
 		Engine.LoadScene(scene);
 		Run(FrameTime);
@@ -59,7 +66,8 @@ public static class App
 		Engine.Frame(FrameTime);
 	}
 
-	public static void Escape() { Input.PressKey(KeyCode.Escape); Engine.Frame(FrameTime); }
+	/// <summary>Presses Escape, then runs a frame so that a screen it opened has started before the next tap, as after Tap.</summary>
+	public static void Escape() { Input.PressKey(KeyCode.Escape); Engine.Frame(FrameTime); Engine.Frame(FrameTime); }
 
 	/// <summary>The open screens, bottom first (UIManager's stack).</summary>
 	public static List<Canvas> OpenScreens()
@@ -73,7 +81,9 @@ public static class App
 	/// <summary>The roots to search, the top screen first, then the other screens, then the rest of the scene.</summary>
 	static IEnumerable<T> Find<T>(string name) where T : Component
 	{
-		var screens = OpenScreens().Select(c => c.gameObject).Reverse().ToList();
+		// The one drawn on top first: by camera depth, then the newest (on Escape UIManager pushes ChallengeIngameUI
+		// back above the pause popup it opens, at the same depth).
+		var screens = OpenScreens().OrderByDescending(c => c.worldCamera != null ? c.worldCamera.depth : 0).ThenByDescending(c => c.GetInstanceID()).Select(c => c.gameObject).ToList();
 		var rest = UnityEngine.Object.FindObjectsOfType<T>().Where(x => !screens.Any(s => x.transform.IsChildOf(s.transform)));
 		return screens.SelectMany(s => s.GetComponentsInChildren<T>()).Concat(rest).Where(x => x.name == name);
 	}
@@ -117,9 +127,19 @@ public static class App
 		var ball = UnityEngine.Object.FindObjectOfType<Ball>();
 		sb.Append("ice " + GameUtils_Wallet.GetResource(ResourceType.RT_Ice) + " fish " + GameUtils_Wallet.GetResource(ResourceType.RT_Fish));
 		sb.Append(" | score " + GameData.inGameInfo.score + " best " + GameData.inGameInfo.bestScore + " stage " + GameData.inGameInfo.stage);
-		sb.Append(" | ball " + (ball != null ? ball.GetBallState() + " at " + ball.transform.position : "none"));
+		sb.Append(" | ball " + (ball != null ? ball.GetBallState() + " at " + ball.transform.position + " " + ball.sprite?.sprite?.name : "none"));
+		var bg = UnityEngine.Object.FindObjectOfType<BGManager>();
+		if (bg != null) sb.Append(" | bg " + Hex(bg.bg.material.GetColor("_Color2")) + " over " + Hex(bg.bg.material.GetColor("_Color")));
+		var baskets = UnityEngine.Object.FindObjectOfType<BasketManager>();
+		if (baskets != null && baskets.basket0.gameObject.activeSelf) sb.Append(" | baskets at " + baskets.basket0.transform.position + " " + baskets.basket1.transform.position);
+		foreach (var pickup in UnityEngine.Object.FindObjectsOfType<Ice>().Cast<Component>().Concat(UnityEngine.Object.FindObjectsOfType<Fish>()))
+			sb.Append(" | " + pickup.name.Replace("(Clone)", "") + " at " + pickup.transform.position);
+		var o = GameData.optionInfo;
+		sb.Append(" | volume " + AudioListener.volume + " music " + (o.bgm ? "on" : "off") + " vibrate " + (o.vibrate ? "on" : "off") + (o.removeAds ? " no ads" : ""));
 		return sb.ToString();
 	}
+
+	static string Hex(Color32 c) => $"#{c.r:X2}{c.g:X2}{c.b:X2}";
 
 	static void Line(StringBuilder sb, string label, IEnumerable<string> items)
 	{

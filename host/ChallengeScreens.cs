@@ -153,6 +153,7 @@ public static partial class Prefabs
 		l.fish = B.Image(p, "Fish", "fish").gameObject;
 		l.fishText = B.Text(l.fish.transform, "FishText");
 		l.video = B.Image(p, "Video", "video").gameObject;
+		l.video.SetActive(false);
 		l.roulette = B.Image(p, "Roulette", "roulette").gameObject;
 		l.slider = B.Slider(p, "Progress");
 		l.sliderText = B.Text(p, "ProgressText");

@@ -146,6 +146,8 @@ public static class Scenes
 	/// <summary>A test screen: its texts and a button for each of the script's public handlers.</summary>
 	static T TestScreen<T>() where T : MonoBehaviour
 	{
+		// The sign-in reaches DataManager, which clears GameManager: one is kept here, disabled, as the game's play needs its scene.
+		B.New<GameManager>("GameManager").enabled = false;
 		var canvas = B.Go("Canvas", null, typeof(RectTransform), typeof(Canvas));
 		var screen = canvas.AddComponent<T>();
 		foreach (var m in typeof(T).GetMethods().Where(m => m.DeclaringType == typeof(T) && m.Name.StartsWith("On") && m.GetParameters().Length == 0))

@@ -85,11 +85,13 @@ public static partial class Prefabs
 				ui.bonusList.Add(bonus);
 			}
 			Label(menu.Find("BonusGame1"), "Label", 36);
+			foreach (var x in new[] { "X2", "X4", "X6" }) B.Text(menu.Find("Bonus" + x), "Label", "Ice " + x);
 			ui.remainText = B.Text(menu.Find("BonusWait"), "RemainText");
 
 			ui.ingame = Hidden("Ingame", root);
 			var ingame = ui.ingame.transform;
-			Wire(ingame, ui, "PauseButton", "SuperGuideLineButton", "RequestSuperGuideLineButton");
+			// OnSuperGuideLine (a free super guide line) has no button: the line comes through the rewarded ad.
+			Wire(ingame, ui, "PauseButton", "RequestSuperGuideLineButton");
 			ui.superGuideLine = ingame.Find("RequestSuperGuideLineButton").gameObject;
 			ui.superGuideLineList = new System.Collections.Generic.List<GameObject>();
 			for (int i = 1; i <= 3; i++) ui.superGuideLineList.Add(B.Image(ingame, "SuperGuideLine" + i, "super_guide").gameObject);
@@ -116,9 +118,16 @@ public static partial class Prefabs
 		B.Screen<SettingUI>("UI/SettingUI", (ui, root) =>
 		{
 			Label(root, "Title", 9);
-			ui.volumeToggle = B.Toggle(root, "SoundToggle", ui, "OnToggleSound");
-			ui.vibrateToggle = B.Toggle(root, "VibrateToggle", ui, "OnToggleVibrate");
-			ui.bgmToggle = B.Toggle(root, "BGMToggle", ui, "OnToggleBGM");
+			// Each toggle passes itself to its handler (an object argument set in the inspector).
+			Toggle SelfToggle(string name, string method)
+			{
+				var t = B.Toggle(root, name, null, null);
+				t.onValueChanged.AddPersistentListener(ui, method, t);
+				return t;
+			}
+			ui.volumeToggle = SelfToggle("SoundToggle", "OnToggleSound");
+			ui.vibrateToggle = SelfToggle("VibrateToggle", "OnToggleVibrate");
+			ui.bgmToggle = SelfToggle("BGMToggle", "OnToggleBGM");
 			Label(ui.volumeToggle.transform, "Label", 10);
 			Label(ui.vibrateToggle.transform, "Label", 12);
 			Label(ui.bgmToggle.transform, "Label", 11);

@@ -376,16 +376,15 @@ public class GameUtils_Common {
     }
 
     /// <summary>
-    /// ASCII decoding turns any byte above 127 into ?, and encoding does the same for non-ASCII
-    /// characters, so only 7-bit text survives a round trip.
+    /// UTF-8 both ways, so any text (the Korean strings too) survives a round trip.
     /// </summary>
     public static string ToString(byte[] _Data) {
-        string s = System.Text.Encoding.ASCII.GetString(_Data);
+        string s = System.Text.Encoding.UTF8.GetString(_Data);
         return s;
     }
 
     public static byte[] ToBytes(string _Data) {
-        byte[] bytes = System.Text.Encoding.ASCII.GetBytes(_Data);
+        byte[] bytes = System.Text.Encoding.UTF8.GetBytes(_Data);
         return bytes;
     }
 

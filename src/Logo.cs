@@ -56,9 +56,9 @@ public class Logo : HSNotification
 		//모든 광고 가능할 때까지 대기
 		while (true)
 		{
-			// Waits until exactly three ads are loaded; if that count is never reached, the scene
-			// never advances.
-			if (MonoSingleton<AdsManager>.instance.loadedAdsList.Count == 3)
+			// Waits until exactly three ads are loaded; with ads removed the two full-screen ads are
+			// never loaded, so it does not wait for them.
+			if (MonoSingleton<AdsManager>.instance.loadedAdsList.Count == 3 || GameData.optionInfo.removeAds)
 				break;
 			yield return new WaitForSeconds(0.1f);
 		}

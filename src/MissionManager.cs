@@ -34,6 +34,7 @@ public class MissionManager : MonoSingleton<MissionManager>
         // Only the UTC day-of-month number is compared; the month and year take no part.
         if (GameData.missionInfo.lastAttendDay != System.DateTime.UtcNow.Day)
         {
+            GameData.missionInfo.lastAttendDay = System.DateTime.UtcNow.Day;
             AddMissionValue(MissionType.MT_Attend, 1);
         }
     }

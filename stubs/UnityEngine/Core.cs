@@ -17,7 +17,12 @@ namespace UnityEngine
 		[NonSerialized] private readonly int instanceId = ++lastId;
 		private static int lastId;
 
-		public string name { get => objName; set => objName = value; }
+		// A component's name is its object's name, as in Unity (so it follows a rename, like a clone's "(Clone)").
+		public string name
+		{
+			get => this is Component c && c.go != null ? c.go.name : objName;
+			set { if (this is Component c && c.go != null) c.go.name = value; else objName = value; }
+		}
 		public int GetInstanceID() => instanceId;
 		public override string ToString() => name + " (" + GetType().FullName + ")";
 		public override bool Equals(object other) => other is Object o ? this == o : other == null && destroyed;

@@ -81,10 +81,12 @@ namespace UnityEngine
 		/// <summary>Destroys every object and clears the clock, so a test can launch the game anew.</summary>
 		public static void Reset()
 		{
-			foreach (var go in objects.Where(g => g.transform.parent == null && !g.isAsset).ToList()) DestroyNow(go);
+			// Objects made while the old ones go (a singleton asked for in OnDisable or OnDestroy) go too: a new launch starts from none.
+			for (int i = 0; i < 5 && objects.Any(g => g.transform.parent == null && !g.isAsset && !g.destroyed); i++)
+				foreach (var go in objects.Where(g => g.transform.parent == null && !g.isAsset).ToList()) DestroyNow(go);
 			objects.RemoveAll(g => g.destroyed);
 			coroutines.Clear(); invokes.Clear(); destroys.Clear(); Errors.Clear();
-			pendingScene = null; fixedAccumulator = 0f;
+			pendingScene = null; fixedAccumulator = 0f; Application.quitRequested = false;
 			Time.time = Time.realtimeSinceStartup = 0f; Time.timeScale = 1f; Time.frameCount = 0;
 		}
 

@@ -16,9 +16,12 @@ namespace UnityEngine.Events
 	{
 		public Object target;
 		public string methodName;
+		/// <summary>An object set in the inspector as the call's argument (Unity's static parameter), passed instead of the event's value.</summary>
+		public Object argument;
 		internal void Invoke(object[] args)
 		{
 			if (!target) return;
+			if (argument) args = new object[] { argument };
 			var m = target.GetType().GetMethod(methodName, new Type[0]);
 			if (args.Length > 0 && target.GetType().GetMethod(methodName, new[] { args[0].GetType() }) is var m1 && m1 != null) m1.Invoke(target, args);
 			else m?.Invoke(target, null);
@@ -29,7 +32,7 @@ namespace UnityEngine.Events
 	{
 		public List<PersistentCall> persistentCalls = new List<PersistentCall>();
 		/// <summary>The stand-in's own, as the inspector (or the editor's UnityEventTools) adds a listener: the host wires prefabs with it.</summary>
-		public void AddPersistentListener(Object target, string methodName) => persistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
+		public void AddPersistentListener(Object target, string methodName, Object argument = null) => persistentCalls.Add(new PersistentCall { target = target, methodName = methodName, argument = argument });
 	}
 
 	public class UnityEvent : UnityEventBase
