@@ -181,7 +181,9 @@ public static class App
 			if (lines.TryTake(out var line, 15))
 			{
 				Console.WriteLine("> " + line);
-				if (!Command(line)) return;
+				// As in the player, an error in a handler is logged and the game goes on.
+				try { if (!Command(line)) return; }
+				catch (Exception e) { UnityEngine.Debug.LogError(e.InnerException ?? e); }
 				clock.Restart();
 				continue;
 			}
