@@ -9,20 +9,12 @@ public static partial class Prefabs
 {
 	static readonly ChallengeGameType[] challengeTypes = { ChallengeGameType.CGT_Normal, ChallengeGameType.CGT_TimeOut, ChallengeGameType.CGT_NoGuideLine, ChallengeGameType.CGT_Boundce, ChallengeGameType.CGT_Score };
 
-	/// <summary>Buttons named "XxxButton" wired to target's "OnXxx".</summary>
-	static void Buttons(Transform parent, Object target, params string[] names)
-	{
-		foreach (var n in names) B.Button(parent, n, target, "On" + n.Replace("Button", ""));
-	}
-
-	static GameObject Obj(string name, Transform parent) => B.UI(name, parent);
-
 	static partial void RegisterChallengeAndCustomize()
 	{
 		B.Screen<ChallengeUI>("UI/Challenge/ChallengeUI", (ui, root) =>
 		{
-			Buttons(root, ui, "CloseUIButton");
-			ui.scrollRect = (RectTransform)Obj("Scroll", root).transform;
+			Wire(root, ui, "CloseUIButton");
+			ui.scrollRect = (RectTransform)B.UI("Scroll", root).transform;
 			foreach (var t in challengeTypes)
 			{
 				var l = B.UI<ChallengeList>(t.ToString(), ui.scrollRect);
@@ -32,7 +24,7 @@ public static partial class Prefabs
 				l.conditionText = B.Text(l.transform, "Condition");
 				l.lockObj = B.Image(l.transform, "Lock", "lock").gameObject;
 				l.notOpen = B.Text(l.transform, "NotOpen", "Coming soon").gameObject;
-				l.open = Obj("Open", l.transform);
+				l.open = B.UI("Open", l.transform);
 				l.slider = B.Slider(l.open.transform, "Progress");
 				l.sliderText = B.Text(l.open.transform, "ProgressText");
 				B.Button(l.transform, "ClickButton", l, "OnClick");
@@ -55,13 +47,13 @@ public static partial class Prefabs
 
 		B.Screen<ChallengeIngameUI>("UI/Challenge/ChallengeIngameUI", (ui, root) =>
 		{
-			Buttons(root, ui, "CloseUIButton");
+			Wire(root, ui, "CloseUIButton");
 			ui.basketObj = BasketPrefab;
 			ui.scoreIconObj = ScoreIconPrefab;
 			ui.barrierInfoList = barriers;
 			ui.titleText = B.Text(root, "Title");
 			foreach (var t in challengeTypes)
-				ui.uiList.Add(new ChallengeIngameUI.ChallengeUIInfo { type = t, ui = Obj(t.ToString().Substring(4), root) });
+				ui.uiList.Add(new ChallengeIngameUI.ChallengeUIInfo { type = t, ui = B.UI(t.ToString().Substring(4), root) });
 			var normal = ui.uiList[0].ui.transform;
 			for (int i = 0; i < 3; i++) ui.lifeList.Add(B.Image(normal, "Life", "life").gameObject);
 			ui.remainTimeText = B.Text(ui.uiList[1].ui.transform, "RemainTime");
@@ -72,7 +64,7 @@ public static partial class Prefabs
 
 		B.Screen<PlayChallengeUI>("UI/Challenge/PlayChallengeUI", (ui, root) =>
 		{
-			Buttons(root, ui, "CloseUIButton", "PlayButton");
+			Wire(root, ui, "CloseUIButton", "PlayButton");
 			ui.titleText = B.Text(root, "Title");
 			ui.clearConditionText = B.Text(root, "ClearCondition");
 			ui.ballImage = B.Image(root, "Ball");
@@ -81,7 +73,7 @@ public static partial class Prefabs
 
 		B.Screen<PauseChallengeUI>("UI/Challenge/PauseChallengeUI", (ui, root) =>
 		{
-			Buttons(root, ui, "CloseUIButton", "RestartButton", "GiveUpButton");
+			Wire(root, ui, "CloseUIButton", "RestartButton", "GiveUpButton");
 			B.Text(root, "Title", "Paused");
 			ui.ballImage = B.Image(root, "Ball");
 			ui.notNormalChallenge = B.Text(root, "Etc", "Give up and lose the reward?").gameObject;
@@ -89,30 +81,30 @@ public static partial class Prefabs
 
 		B.Screen<OverChallengeUI>("UI/Challenge/OverChallengeUI", (ui, root) =>
 		{
-			Buttons(root, ui, "CloseUIButton", "RestartButton", "GiveUpButton");
+			Wire(root, ui, "CloseUIButton", "RestartButton", "GiveUpButton");
 			ui.titleText = B.Text(root, "Title");
-			ui.normal = Obj("Normal", root);
+			ui.normal = B.UI("Normal", root);
 			ui.ballImage = B.Image(ui.normal.transform, "Ball");
 			ui.etc = B.Text(root, "Etc", "Try again for the fish").gameObject;
 		});
 
 		B.Screen<CompletedChallengeUI>("UI/Challenge/CompletedChallengeUI", (ui, root) =>
 		{
-			Buttons(root, ui, "CloseUIButton");
+			Wire(root, ui, "CloseUIButton");
 			ui.getFishCountText = B.Text(root, "GetFishCount");
-			ui.normalChallenge = Obj("Normal", root);
+			ui.normalChallenge = B.UI("Normal", root);
 			ui.ballImage = B.Image(ui.normalChallenge.transform, "Ball");
-			Buttons(ui.normalChallenge.transform, ui, "EquipButton");
+			Wire(ui.normalChallenge.transform, ui, "EquipButton");
 			ui.etcChallange = B.Text(root, "Etc", "Challenge cleared").gameObject;
 			B.New<ParticleSystem>("Effect", root);
 		});
 
 		B.Screen<CustomizeUI>("UI/Customize/CustomizeUI", (ui, root) =>
 		{
-			Buttons(root, ui, "CloseUIButton", "TokenButton", "AdsButton");
+			Wire(root, ui, "CloseUIButton", "TokenButton", "AdsButton");
 			foreach (var bg in new[] { false, true })
 			{
-				var scroll = (RectTransform)Obj(bg ? "BGScroll" : "BallScroll", ui.transform).transform;
+				var scroll = (RectTransform)B.UI(bg ? "BGScroll" : "BallScroll", ui.transform).transform;
 				ui.scrollRectList.Add(scroll);
 				var content = B.UI<ScrollViewContent>("Content", scroll);
 				content.isBG = bg;
