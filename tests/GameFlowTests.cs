@@ -29,6 +29,14 @@ public class GameFlowTests : GameTest
 		Assert.Equal(Ball.BallState.BS_READY, Ball.GetBallState());
 		Assert.Equal((Vector3)GameConst.Basket0Pos, Ball.transform.position);
 
+		Drag(Wrong); // a ball still flying after 10 s (by the wall clock) offers a retry
+		typeof(Ball).GetField("startFlyTick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Ball, GameUtils_Common.GetCurTick() - GameUtils_Common.ToTick(11));
+		Run(0.1f);
+		Assert.Equal(new[] { "GameUI", "OkUI" }, Screens());
+		Tap("OkButton");
+		Assert.Equal(new[] { "GameUI" }, Screens());
+		Assert.Equal((Vector3)GameConst.Basket0Pos, Ball.transform.position);
+
 		Throw(GoalDrag);
 		long score = GameData.inGameInfo.score;
 		Throw(Wrong, 4);
