@@ -15,23 +15,8 @@ public class BonusShopTests : GameTest
 	static long Sec(long s) => GameUtils_Common.ToTick(s);
 	static long Ice => GameUtils_Wallet.GetResource(ResourceType.RT_Ice);
 
-	/// <summary>Launches at the Logo, which loads the ads, and goes on into the game.</summary>
-	static void LaunchWithAds()
-	{
-		Launch("Logo");
-		Run(3);
-	}
-
 	/// <summary>What the game prints while the action runs.</summary>
-	static string Log(Action action)
-	{
-		var console = Console.Out;
-		var log = new StringWriter();
-		Console.SetOut(log);
-		try { action(); }
-		finally { Console.SetOut(console); }
-		return log.ToString();
-	}
+	static string Log(Action action) => string.Join("\n", Logged(action));
 
 	static string ShownBonus() => Screen<GameUI>().bonusList.Single(b => b.activeSelf).name;
 

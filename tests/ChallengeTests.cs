@@ -39,8 +39,7 @@ public class ChallengeTests : GameTest
 	[Fact]
 	public void TheListShowsLocksProgressAndTheNormalWaitThatAnAdCuts()
 	{
-		Launch("Logo"); // which loads the ads
-		Run(3);
+		LaunchWithAds();
 		Detail(ChallengeGameType.CGT_Normal, 1).clear = true;
 		Info.remainTick = GameUtils_Common.GetCurTick() + GameUtils_Common.ToTick(600);
 		Tap("ChallengeButton");

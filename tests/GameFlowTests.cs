@@ -13,13 +13,6 @@ public class GameFlowTests : GameTest
 	static Ball Ball => MonoSingleton<GameManager>.instance.ball;
 	static Vector3 Lower => MonoSingleton<BasketManager>.instance.GetLowerBasket().transform.position;
 
-	/// <summary>Launches at the Logo, which sets up the ads, and waits for the game scene.</summary>
-	static void LaunchWithAds()
-	{
-		Launch("Logo");
-		Run(3);
-	}
-
 	[Fact]
 	public void AMissRetriesAtTheStartThenOffersOneMoreThroughAnAdThenEndsTheGame()
 	{

@@ -30,6 +30,30 @@ public abstract class GameTest : IDisposable
 
 	protected static void Run(float seconds) => App.Run(seconds);
 
+	/// <summary>Launches at the Logo, which loads the ads, and goes on into the game.</summary>
+	protected static void LaunchWithAds()
+	{
+		Launch("Logo");
+		Run(3);
+	}
+
+	/// <summary>What the action logs, one line each (not what other threads, such as Firebase's continuations, log meanwhile).</summary>
+	protected static string[] Logged(Action action)
+	{
+		var log = new ThreadLog(Console.Out);
+		Console.SetOut(log);
+		try { action(); }
+		finally { Console.SetOut(log.Other); }
+		return log.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries).Select(l => l.TrimEnd('\r')).ToArray();
+	}
+
+	class ThreadLog(TextWriter other) : StringWriter
+	{
+		public readonly TextWriter Other = other;
+		readonly int thread = Environment.CurrentManagedThreadId;
+		public override void WriteLine(string line) { if (Environment.CurrentManagedThreadId == thread) base.WriteLine(line); else Other.WriteLine(line); }
+	}
+
 	/// <summary>The drag (in screen pixels, from the press to the release) that throws the ball from the lower basket at the start into the upper one.</summary>
 	protected static readonly Vector2 GoalDrag = new Vector2(-80, -270);
 

@@ -18,23 +18,6 @@ public class SaveAndLibraryTests : GameTest
 {
 	const string Board = "YOUR_LEADERBOARD_ID";
 
-	/// <summary>What the action logs, one line each (not what other threads, such as Firebase's continuations, log meanwhile).</summary>
-	static string[] Logged(Action action)
-	{
-		var log = new ThreadLog(Console.Out);
-		Console.SetOut(log);
-		try { action(); }
-		finally { Console.SetOut(log.Other); }
-		return log.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries).Select(l => l.TrimEnd('\r')).ToArray();
-	}
-
-	class ThreadLog(TextWriter other) : StringWriter
-	{
-		public readonly TextWriter Other = other;
-		readonly int thread = Environment.CurrentManagedThreadId;
-		public override void WriteLine(string line) { if (Environment.CurrentManagedThreadId == thread) base.WriteLine(line); else Other.WriteLine(line); }
-	}
-
 	static ResourceUI Wallet() => Screen<GameUI>().GetComponentInChildren<ResourceUI>();
 
 	[Fact]
