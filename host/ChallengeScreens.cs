@@ -34,15 +34,7 @@ public static partial class Prefabs
 		var barriers = new[] { BarrierType.BT_HorizontalLine, BarrierType.BT_VerticalLine, BarrierType.BT_LineRotation, BarrierType.BT_Circle, BarrierType.BT_Circle2 }.Select(t => new ChallengeIngameUI.BarrrierInfo
 		{
 			type = t,
-			barrierObj = Engine.RegisterPrefab("Prefab/Challenge/Barrier" + t.ToString().Substring(3), () =>
-			{
-				var b = B.New<Barrier>("barrier" + t.ToString().Substring(3));
-				var c = b.gameObject.AddComponent<BoxCollider2D>();
-				bool line = t == BarrierType.BT_HorizontalLine || t == BarrierType.BT_LineRotation;
-				c.size = t == BarrierType.BT_VerticalLine ? new Vector2(0.2f, 1.6f) : line ? new Vector2(1.6f, 0.2f) : new Vector2(0.8f, 0.2f);
-				if (!line && t != BarrierType.BT_VerticalLine) c.offset = new Vector2(0.6f, 0);
-				return b.gameObject;
-			})
+			barrierObj = Engine.RegisterPrefab("Prefab/Challenge/Barrier" + t.ToString().Substring(3), () => NewBarrier(t, "barrier" + t.ToString().Substring(3)).gameObject)
 		}).ToList();
 
 		B.Screen<ChallengeIngameUI>("UI/Challenge/ChallengeIngameUI", (ui, root) =>

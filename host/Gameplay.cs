@@ -38,6 +38,18 @@ public static partial class Prefabs
 		return p.gameObject;
 	}
 
+	/// <summary>A barrier of that type: a line 1.6 long, or for the circles an arm turning about its end.</summary>
+	public static Barrier NewBarrier(BarrierType type, string name, Transform parent = null)
+	{
+		var b = B.New<Barrier>(name, parent);
+		b.gameObject.AddComponent<SpriteRenderer>();
+		var c = b.gameObject.AddComponent<BoxCollider2D>();
+		bool line = type == BarrierType.BT_HorizontalLine || type == BarrierType.BT_LineRotation;
+		c.size = type == BarrierType.BT_VerticalLine ? new Vector2(0.2f, 1.6f) : line ? new Vector2(1.6f, 0.2f) : new Vector2(0.8f, 0.2f);
+		if (!line && type != BarrierType.BT_VerticalLine) c.offset = new Vector2(0.6f, 0);
+		return b;
+	}
+
 	static partial void RegisterGameplay()
 	{
 		var basketTrajectory = B.Prefab("Prefab/BasketTrajectory", () => Sprite("BasketTrajectory", null).gameObject);

@@ -89,20 +89,11 @@ public static class Scenes
 		baskets.challengeRoot = B.Go("ChallengeRoot", baskets.transform);
 
 		var barriers = B.New<BarrierManager>("BarrierManager");
-		Barrier Barrier(string name, float w, float h, float offsetX = 0)
-		{
-			var b = B.New<Barrier>(name, barriers.transform);
-			var c = b.gameObject.AddComponent<BoxCollider2D>();
-			c.size = new Vector2(w, h);
-			c.offset = new Vector2(offsetX, 0);
-			b.gameObject.AddComponent<SpriteRenderer>();
-			return b;
-		}
-		barriers.horizontal = Barrier("Horizontal", 1.6f, 0.2f);
-		barriers.vertical = Barrier("Vertical", 0.2f, 1.6f);
-		barriers.lineRotation = Barrier("LineRotation", 1.6f, 0.2f);
-		barriers.circleRotation = Barrier("Circle", 0.8f, 0.2f, 0.6f);
-		barriers.circle2Rotation = Barrier("Circle2", 0.8f, 0.2f, 0.6f);
+		barriers.horizontal = Prefabs.NewBarrier(BarrierType.BT_HorizontalLine, "Horizontal", barriers.transform);
+		barriers.vertical = Prefabs.NewBarrier(BarrierType.BT_VerticalLine, "Vertical", barriers.transform);
+		barriers.lineRotation = Prefabs.NewBarrier(BarrierType.BT_LineRotation, "LineRotation", barriers.transform);
+		barriers.circleRotation = Prefabs.NewBarrier(BarrierType.BT_Circle, "Circle", barriers.transform);
+		barriers.circle2Rotation = Prefabs.NewBarrier(BarrierType.BT_Circle2, "Circle2", barriers.transform);
 		barriers.challengeRoot = B.Go("ChallengeRoot", barriers.transform);
 
 		var bg = B.New<BGManager>("BGManager");
