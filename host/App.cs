@@ -21,6 +21,7 @@ public static class App
 	{
 		Engine.Reset();
 		PlayerPrefs.Reload();
+		GooglePlayGames.PlayGamesPlatform.Relaunch();
 		// A new process: the game's static state (GameData and the like) starts from its initial values.
 		// (Reflection's Invoke runs a type initializer only once: a dynamic method calls it again.)
 		foreach (var type in typeof(GameData).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters && t.TypeInitializer != null))

@@ -93,8 +93,9 @@ public class GPGSManager : MonoSingleton<GPGSManager>
             }
             else//기기 아이디가 없다면, 즉 초기화라면
             {
-                // With no stored device ID the comparison is skipped, and the current data is
-                // written to the cloud instead.
+                // With no stored device ID the comparison is skipped: this device's ID is recorded
+                // and the current data is written to the cloud.
+                GameData.optionInfo.deviceID = SystemInfo.deviceUniqueIdentifier;
                 DataManager.instance.SaveCloud();
             }
         });

@@ -11,10 +11,12 @@ using Xunit;
 public abstract class GameTest : IDisposable
 {
 	readonly string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
+	readonly string cloud = Path.Combine(Path.GetTempPath(), "cloud-" + Guid.NewGuid() + ".json");
 
 	protected GameTest()
 	{
 		PlayerPrefs.FilePath = prefs;
+		GooglePlayGames.BasicApi.SavedGame.SavedGameClient.FilePath = cloud;
 		UnityEngine.Random.SetSeed(1);
 		Assets.SimpleAndroidNotifications.NotificationManager.CancelAll();
 	}
@@ -23,6 +25,7 @@ public abstract class GameTest : IDisposable
 	{
 		Engine.Reset();
 		File.Delete(prefs);
+		File.Delete(cloud);
 	}
 
 	/// <summary>Launches at the game scene (or another), past the Logo.</summary>

@@ -44,14 +44,17 @@ public class SaveAndLibraryTests : GameTest
 		Launch();
 		Assert.Equal(77, GameData.inGameInfo.bestScore);
 
-		var data = MonoSingleton<DataManager>.instance;
-		GameData.walletInfo.freeFish = 9;
-		data.SaveCloud();
-		GameData.walletInfo = new GameData.WalletInfo();
-		data.LoadCloud();
-		Run(0.1f);
-		Assert.Equal("9", Wallet().fishText.text);
-		Assert.Equal("654", Wallet().iceText.text);
+		// A second device on the account (its own save) signs in and saves to the cloud; this device's next
+		// sign-in finds the cloud saved by another device and takes it.
+		string prefs = PlayerPrefs.FilePath;
+		PlayerPrefs.FilePath = prefs + ".b";
+		Environment.SetEnvironmentVariable("DEVICE_ID", "B");
+		try { Launch(); Run(1); Engine.Quit(); }
+		finally { Environment.SetEnvironmentVariable("DEVICE_ID", null); File.Delete(PlayerPrefs.FilePath); PlayerPrefs.FilePath = prefs; }
+		var log = Logged(() => { Launch(); Run(1); });
+		Assert.Contains(log, l => l.Contains("새로운 디바이스"));
+		Assert.Equal(7, log.Count(l => l.Contains("load success")));
+		Assert.Equal("0", Wallet().iceText.text);
 		NoErrors();
 	}
 

@@ -1,9 +1,13 @@
 // Stand-in for the Google Play Games plugin. Plain, headless: sign-in succeeds as the local player (named after
-// the OS user); saved games are kept by name in memory and leaderboards keep each player's best score, both
-// for the life of the process (the "cloud"). Callbacks run synchronously.
+// the OS user); saved games (the "cloud") are kept by name in a JSON file, PLAYGAMES_FILE or else PlayGames.json
+// in the working folder, read at the first use after a launch and written on each commit, so two folders that
+// name one file are two devices on one account. Leaderboards keep each player's best score for the life of the
+// process. Callbacks run synchronously.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text.Json;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using GooglePlayGames;
@@ -45,7 +49,10 @@ namespace GooglePlayGames.BasicApi.SavedGame
     {
         class Metadata : ISavedGameMetadata { public string Filename { get; set; } }
 
-        static readonly Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
+        public static string FilePath = Environment.GetEnvironmentVariable("PLAYGAMES_FILE") ?? "PlayGames.json";
+        internal static Dictionary<string, byte[]> files;
+        static Dictionary<string, byte[]> Files => files ??= File.Exists(FilePath)
+            ? JsonSerializer.Deserialize<Dictionary<string, byte[]>>(File.ReadAllText(FilePath)) : new Dictionary<string, byte[]>();
         readonly PlayGamesLocalUser user;
         internal SavedGameClient(PlayGamesLocalUser user) { this.user = user; }
 
@@ -55,7 +62,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
         public void OpenWithAutomaticConflictResolution(string filename, DataSource source, ConflictResolutionStrategy strategy,
             Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
         {
-            if (Status == SavedGameRequestStatus.Success && !files.ContainsKey(filename)) files[filename] = new byte[0];
+            if (Status == SavedGameRequestStatus.Success && !Files.ContainsKey(filename)) Files[filename] = new byte[0];
             Debug.Log($"[PlayGames] open save \"{filename}\": {Status}");
             callback(Status, new Metadata { Filename = filename });
         }
@@ -63,14 +70,18 @@ namespace GooglePlayGames.BasicApi.SavedGame
         public void CommitUpdate(ISavedGameMetadata metadata, SavedGameMetadataUpdate update, byte[] data,
             Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
         {
-            if (Status == SavedGameRequestStatus.Success) files[metadata.Filename] = (byte[])data.Clone();
+            if (Status == SavedGameRequestStatus.Success)
+            {
+                Files[metadata.Filename] = (byte[])data.Clone();
+                File.WriteAllText(FilePath, JsonSerializer.Serialize(files));
+            }
             Debug.Log($"[PlayGames] commit save \"{metadata.Filename}\" ({data.Length} bytes): {Status}");
             callback(Status, metadata);
         }
 
         public void ReadBinaryData(ISavedGameMetadata metadata, Action<SavedGameRequestStatus, byte[]> callback)
         {
-            var data = Status == SavedGameRequestStatus.Success ? (byte[])files[metadata.Filename].Clone() : null;
+            var data = Status == SavedGameRequestStatus.Success ? (byte[])Files[metadata.Filename].Clone() : null;
             Debug.Log($"[PlayGames] read save \"{metadata.Filename}\" ({data?.Length} bytes): {Status}");
             callback(Status, data);
         }
@@ -117,6 +128,15 @@ namespace GooglePlayGames
         {
             Instance ??= new PlayGamesPlatform();
             Instance.user.config = configuration;
+        }
+
+        /// <summary>The host's: a new launch is a new process, where no platform is active or signed in and the saved
+        /// games are read from the file again.</summary>
+        public static void Relaunch()
+        {
+            Instance = null;
+            SavedGameClient.files = null;
+            Social.Reset();
         }
 
         public static PlayGamesPlatform Activate()

@@ -28,6 +28,7 @@ namespace UnityEngine
     {
         // Until a platform is activated, the engine's own platform: a local user who is not signed in.
         public static ISocialPlatform Active { get; set; } = new Local();
+        internal static void Reset() => Active = new Local();
         public static ILocalUser localUser => Active.localUser;
 
         class Local : ISocialPlatform, ILocalUser

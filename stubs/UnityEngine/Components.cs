@@ -99,6 +99,6 @@ namespace UnityEngine
 	{
 		public static string deviceName => Environment.MachineName;
 		public static string deviceModel => System.Runtime.InteropServices.RuntimeInformation.OSDescription;
-		public static string deviceUniqueIdentifier => Convert.ToHexString(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(Environment.MachineName))).ToLowerInvariant();
+		public static string deviceUniqueIdentifier => Environment.GetEnvironmentVariable("DEVICE_ID") ?? Convert.ToHexString(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(Environment.MachineName))).ToLowerInvariant();
 	}
 }

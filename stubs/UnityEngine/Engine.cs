@@ -49,7 +49,6 @@ namespace UnityEngine
 		{
 			Time.frameCount++;
 			Time.unscaledDeltaTime = dt;
-			Time.realtimeSinceStartup += dt;
 			Time.deltaTime = dt * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Input.BeginFrame();
@@ -87,7 +86,7 @@ namespace UnityEngine
 			objects.RemoveAll(g => g.destroyed);
 			coroutines.Clear(); invokes.Clear(); destroys.Clear(); Errors.Clear();
 			pendingScene = null; fixedAccumulator = 0f; Application.quitRequested = false;
-			Time.time = Time.realtimeSinceStartup = 0f; Time.timeScale = 1f; Time.frameCount = 0;
+			Time.time = 0f; Time.startup.Restart(); Time.timeScale = 1f; Time.frameCount = 0;
 		}
 
 		// ---- the engine's own bookkeeping ----

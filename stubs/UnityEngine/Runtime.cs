@@ -14,7 +14,9 @@ namespace UnityEngine
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
-		public static float realtimeSinceStartup { get; internal set; }
+		/// <summary>Real time since the launch, read from the wall clock, not the frames.</summary>
+		public static float realtimeSinceStartup => (float)startup.Elapsed.TotalSeconds;
+		internal static readonly System.Diagnostics.Stopwatch startup = System.Diagnostics.Stopwatch.StartNew();
 		public static int frameCount { get; internal set; }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get; set; } = 1f;
