@@ -60,12 +60,14 @@ public static class App
 	/// <summary>Presses at from, moves to to over a few frames and releases, as a finger would.</summary>
 	public static void Drag(Vector2 from, Vector2 to, int steps = 10)
 	{
-		Input.SetMouse(from, true);
-		Engine.Frame(FrameTime);
-		for (int i = 1; i <= steps; i++) { Input.SetMouse(Vector3.Lerp(from, to, i / (float)steps), true); Engine.Frame(FrameTime); }
-		Input.SetMouse(to, false);
-		Engine.Frame(FrameTime);
+		Press(from);
+		for (int i = 1; i <= steps; i++) Press(Vector3.Lerp(from, to, i / (float)steps));
+		Release();
 	}
+
+	/// <summary>Holds the finger down at that point for a frame: a press, or a move while held.</summary>
+	public static void Press(Vector2 at) { Input.SetMouse(at, true); Engine.Frame(FrameTime); }
+	public static void Release() { Input.SetMouse(Input.mousePosition, false); Engine.Frame(FrameTime); }
 
 	/// <summary>Presses Escape, then runs a frame so that a screen it opened has started before the next tap, as after Tap.</summary>
 	public static void Escape() { Input.PressKey(KeyCode.Escape); Engine.Frame(FrameTime); Engine.Frame(FrameTime); }
@@ -132,8 +134,10 @@ public static class App
 		var bg = UnityEngine.Object.FindObjectOfType<BGManager>();
 		if (bg != null) sb.Append(" | bg " + Hex(bg.bg.material.GetColor("_Color2")) + " over " + Hex(bg.bg.material.GetColor("_Color")));
 		var baskets = UnityEngine.Object.FindObjectOfType<BasketManager>();
+		var guide = UnityEngine.Object.FindObjectOfType<Trajectory>();
+		if (guide != null) sb.Append(" | guide at " + string.Join(" ", Enumerable.Range(0, guide.transform.childCount).Select(i => (Vector2)guide.transform.GetChild(i).position)));
 		if (baskets != null && baskets.basket0.gameObject.activeSelf) sb.Append(" | baskets at " + baskets.basket0.transform.position + " " + baskets.basket1.transform.position);
-		foreach (var pickup in UnityEngine.Object.FindObjectsOfType<Ice>().Cast<Component>().Concat(UnityEngine.Object.FindObjectsOfType<Fish>()))
+		foreach (var pickup in UnityEngine.Object.FindObjectsOfType<Ice>().Cast<Component>().Concat(UnityEngine.Object.FindObjectsOfType<Fish>()).Concat(UnityEngine.Object.FindObjectsOfType<Barrier>()))
 			sb.Append(" | " + pickup.name.Replace("(Clone)", "") + " at " + pickup.transform.position);
 		var o = GameData.optionInfo;
 		sb.Append(" | volume " + AudioListener.volume + " music " + (o.bgm ? "on" : "off") + " vibrate " + (o.vibrate ? "on" : "off") + (o.removeAds ? " no ads" : ""));
@@ -159,6 +163,9 @@ public static class App
 		{
 			case "wait": Run(F(1), true); break;
 			case "drag": Drag(new Vector2(F(1), F(2)), new Vector2(F(3), F(4))); break;
+			case "press": Press(new Vector2(F(1), F(2))); break;
+			case "move": Press(new Vector2(F(1), F(2))); Run(0.1f); break;
+			case "release": Release(); break;
 			case "tap": if (!Tap(w[1], Index())) Console.WriteLine("no button " + w[1]); break;
 			case "toggle": if (!Flip(w[1], Index())) Console.WriteLine("no toggle " + w[1]); break;
 			case "escape": Escape(); break;
@@ -166,7 +173,7 @@ public static class App
 			case "resume": Engine.Pause(false); break;
 			case "show": Console.WriteLine(Show()); break;
 			case "quit": Engine.Quit(); return false;
-			default: Console.WriteLine("commands: wait S | drag X1 Y1 X2 Y2 | tap NAME [N] | toggle NAME [N] | escape | pause | resume | show | quit"); break;
+			default: Console.WriteLine("commands: wait S | drag X1 Y1 X2 Y2 | press X Y | move X Y | release | tap NAME [N] | toggle NAME [N] | escape | pause | resume | show | quit"); break;
 		}
 		return !Application.quitRequested;
 	}

@@ -81,8 +81,10 @@ public static partial class Prefabs
 				rim.gameObject.AddComponent<ChallengeCollisionBumped>();
 				rim.gameObject.AddComponent<ColliderSound>().soundType = SoundType.ST_Bump;
 			}
+			// The goal trigger lies on col_etc, so the guide line's ball (col_ball_trajectory) passes through it.
 			var goal = B.New<BasketGoalTrgger2>("goal", body);
 			goal.basket = basket;
+			goal.gameObject.layer = LayerMask.NameToLayer("col_etc");
 			var box = goal.gameObject.AddComponent<BoxCollider2D>();
 			box.size = new Vector2(0.6f, 0.3f);
 			box.isTrigger = true;

@@ -16,6 +16,8 @@ public static class Scenes
 		Engine.RegisterScene("Scenes/Basketball", Basketball);
 		Engine.RegisterScene("Main", MainScreen);
 		Engine.RegisterScene("GoogleSDKSample", SampleScreen);
+		// The project's layer collision matrix: the guide line's ball passes through what the super guide line moves off col_etc.
+		Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer("col_ball_trajectory"), LayerMask.NameToLayer("col_etc"));
 	}
 
 	static void Logo()
@@ -120,13 +122,9 @@ public static class Scenes
 		ball.perfectEffect2 = Perfect("PerfectEffect2");
 		game.ball = ball;
 
-		// The guide predicts from the ball's place: a body that sits on the ball, weighs as much and falls alike.
-		var trajectory = B.New<Trajectory>("Trajectory", ball.transform);
-		trajectory.rigidbody2D = trajectory.gameObject.AddComponent<Rigidbody2D>();
-		trajectory.rigidbody2D.mass = BallMass;
-		trajectory.rigidbody2D.drag = 0.7f;
-		trajectory.rigidbody2D.gravityScale = 2f;
-		trajectory.rigidbody2D.isKinematic = true;
+		// The guide predicts with the ball's own body, which CalculatePath puts on the layer col_ball_trajectory meanwhile.
+		var trajectory = B.New<Trajectory>("Trajectory");
+		trajectory.rigidbody2D = body;
 		for (int i = 0; i < 7; i++) B.New<SpriteRenderer>("Dot" + i, trajectory.transform);
 		game.m_trajectory = trajectory.gameObject;
 

@@ -79,9 +79,13 @@ public class GameFlowTests : GameTest
 	{
 		LaunchWithAds();
 		Assert.False(App.Tap("RequestSuperGuideLineButton"));
-		Random.SetSeed(2); // the next stage has a barrier
+		Random.SetSeed(17); // the next stage has a vertical barrier between the baskets
 		Throw(GoalDrag);
+		// A drag held toward the barrier: the guide line runs through it, the super guide line turns at it.
+		float barrier = MonoSingleton<BarrierManager>.instance.vertical.transform.position.x;
+		Assert.Contains(HeldGuide(), m => m.x < barrier);
 		Tap("RequestSuperGuideLineButton");
+		Assert.All(HeldGuide(), m => Assert.True(m.x > barrier));
 		Assert.Equal(GuideLineType.GLT_Super, GameData.inGameInfo.guideLineType);
 		Assert.Equal(3, UI.superGuideLineList.Count(g => g.activeSelf));
 		Assert.False(UI.superGuideLine.activeSelf);
@@ -91,6 +95,20 @@ public class GameFlowTests : GameTest
 		Assert.Equal(2, GameData.inGameInfo.remainSuperGuideLineCount);
 		Assert.Equal(2, UI.superGuideLineList.Count(g => g.activeSelf));
 		NoErrors();
+	}
+
+	/// <summary>The guide line's markers while a drag toward the upper left is held; then the finger goes back and lifts without a throw.</summary>
+	static Vector3[] HeldGuide()
+	{
+		App.Press(new Vector2(400, 400));
+		App.Press(new Vector2(500, 120));
+		Run(0.1f);
+		var guide = MonoSingleton<GameManager>.instance.m_trajectory.transform;
+		var markers = Enumerable.Range(0, guide.childCount).Select(i => guide.GetChild(i).position).ToArray();
+		App.Press(new Vector2(400, 400));
+		Run(0.1f);
+		App.Release();
+		return markers;
 	}
 
 	[Fact]

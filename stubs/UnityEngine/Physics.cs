@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: plain 2D physics (Rigidbody2D, circle and box colliders, Physics2D.Simulate with
 // gravity, drag, forces and torque; OnTriggerEnter2D / OnCollisionEnter2D when two colliders start to overlap, with a
-// simple bounce between solids) and the 3D Rigidbody's AddForce. Plain, headless.
+// simple bounce between solids; layer pairs set by IgnoreLayerCollision make no contact) and the 3D Rigidbody's
+// AddForce. Plain, headless.
 // Rigidbody2D.constraints is the inspector value a scene uses to pin a body (the roulette wheel) in place.
 using System;
 using System.Collections.Generic;
@@ -111,6 +112,13 @@ namespace UnityEngine
         const float Skin = 0.01f, Restitution = 0.5f;
         // Pairs of colliders in contact after the last step (by reference).
         static List<(Collider2D, Collider2D)> touching = new List<(Collider2D, Collider2D)>();
+        static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
+
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            if (ignore) { ignoredLayers.Add((layer1, layer2)); ignoredLayers.Add((layer2, layer1)); }
+            else { ignoredLayers.Remove((layer1, layer2)); ignoredLayers.Remove((layer2, layer1)); }
+        }
 
         public static bool Simulate(float step)
         {
@@ -129,8 +137,10 @@ namespace UnityEngine
                     bool trigger = a.isTrigger || c.isTrigger;
                     bool da = ra != null && !ra.isKinematic, dc = rc != null && !rc.isKinematic;
                     if (!trigger && !da && !dc) continue;
-                    float depth = Overlap(a, c, out Vector2 n);
                     bool was = touching.Exists(p => ReferenceEquals(p.Item1, a) && ReferenceEquals(p.Item2, c) || ReferenceEquals(p.Item1, c) && ReferenceEquals(p.Item2, a));
+                    // Ignored layers make no contact and no trigger; a contact from before is neither re-checked nor ended.
+                    if (ignoredLayers.Contains((a.gameObject.layer, c.gameObject.layer))) { if (was) now.Add((a, c)); continue; }
+                    float depth = Overlap(a, c, out Vector2 n);
                     if (depth > 0 || was && depth > -Skin) now.Add((a, c));
                     if (depth > 0 && !was) entered.Add((a, c));
                     if (!trigger && depth > 0)
