@@ -38,14 +38,14 @@ public static partial class Prefabs
 		return p.gameObject;
 	}
 
-	/// <summary>A barrier of that type: a line 1.6 long, or for the circles an arm turning about its end.</summary>
+	/// <summary>A barrier of that type: a line 1.6 long (the vertical one 0.6, so that a shot clears it), or for the circles an arm turning about its end.</summary>
 	public static Barrier NewBarrier(BarrierType type, string name, Transform parent = null)
 	{
 		var b = B.New<Barrier>(name, parent);
 		b.gameObject.AddComponent<SpriteRenderer>();
 		var c = b.gameObject.AddComponent<BoxCollider2D>();
 		bool line = type == BarrierType.BT_HorizontalLine || type == BarrierType.BT_LineRotation;
-		c.size = type == BarrierType.BT_VerticalLine ? new Vector2(0.2f, 1.6f) : line ? new Vector2(1.6f, 0.2f) : new Vector2(0.8f, 0.2f);
+		c.size = type == BarrierType.BT_VerticalLine ? new Vector2(0.2f, 0.6f) : line ? new Vector2(1.6f, 0.2f) : new Vector2(0.8f, 0.2f);
 		if (!line && type != BarrierType.BT_VerticalLine) c.offset = new Vector2(0.6f, 0);
 		return b;
 	}

@@ -1,4 +1,5 @@
-// Jobs 1 and 2: the launch and a shot that scores.
+// Jobs 1 and 2: the launch and a shot that scores; every barrier layout leaves a shot that scores.
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -38,5 +39,37 @@ public class PlayTests : GameTest
 		Assert.True(baskets.basket0.transform.position.y > upper.transform.position.y + 2.4f);
 		Assert.Equal(GameData.inGameInfo.score.ToString(), Screen<GameUI>().scoreText.text);
 		NoErrors();
+	}
+
+	/// <summary>Launches with Stage.csv's row as the only stage GameManager can draw next, scores at the start, then
+	/// throws; true when each throw scored. The same seed places the baskets alike at each launch.</summary>
+	static bool Scores(cStage row, params Vector2[] throws)
+	{
+		Launch();
+		Random.SetSeed(2); // the first target far up on the left
+		var stages = MonoSingleton<DataTableManager>.instance.Stage;
+		stages.Clear();
+		stages.Add(row);
+		Throw(GoalDrag, 2);
+		foreach (var by in throws) Throw(by, 2);
+		return GameData.inGameInfo.stage == throws.Length + 1;
+	}
+
+	[Fact]
+	public void EveryBarrierLayoutOnEitherSideLeavesAShotThatScores()
+	{
+		Launch();
+		var rows = MonoSingleton<DataTableManager>.instance.Stage.Where(s => s.BarrierType != BarrierType.BT_None).ToList();
+		// Drags for shots to the upper left, from steep to flat at full and near-full force; mirrored for the upper right.
+		var drags = new List<Vector2>();
+		for (int angle = 95; angle <= 135; angle += 5)
+			foreach (float force in new[] { 150f, 130f })
+				drags.Add(new Vector2(-System.MathF.Cos(angle * Mathf.Deg2Rad), -System.MathF.Sin(angle * Mathf.Deg2Rad)) * force * 2);
+		foreach (var row in rows)
+		{
+			var left = drags.FindIndex(by => Scores(row, by)); // the target on the left (BPT_Left)
+			Assert.True(left >= 0, row.BarrierType + " on the left");
+			Assert.True(drags.Any(by => Scores(row, drags[left], new Vector2(-by.x, by.y))), row.BarrierType + " on the right");
+		}
 	}
 }
