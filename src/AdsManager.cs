@@ -110,6 +110,8 @@ public class AdsManager : MonoSingleton<AdsManager>
                 //현재 광고 타입에 맞는 runtime id를 읽어온다.
                 string curAdID = current.andID;
 
+                if (current.bannerView != null)
+                    current.bannerView.Destroy();
                 current.bannerView = new BannerView(curAdID, AdSize.SmartBanner, AdPosition.Top);
 
                 // 이벤트 리스너를 통해 배너 광고 대응 
@@ -147,6 +149,8 @@ public class AdsManager : MonoSingleton<AdsManager>
 
                 AdsInfo current = adsInfoList.Find(o => o.type == targetType);
 
+                if (current.interstitialAd != null)
+                    current.interstitialAd.Destroy();
                 current.interstitialAd = new InterstitialAd(current.andID);
 
                 current.interstitialAd.OnAdLoaded += (object _Sender, EventArgs _EventArgs) => { HandleInterstitialLoaded(_Sender, _EventArgs, targetType); };
@@ -181,7 +185,8 @@ public class AdsManager : MonoSingleton<AdsManager>
         curAdID = current.andID;
 #endif
 
-        // Rewarded video ad 로딩 리스너 추가
+        // Rewarded video ad 로딩 리스너 추가 (the handlers added before are dropped first, so each load reports once)
+        rewardBasedVideo.Clear();
         rewardBasedVideo.OnAdLoaded += (object _Sender, EventArgs _EventArgs) => { HandleRewardBasedVideoLoaded(_Sender, _EventArgs, current.type); };
         rewardBasedVideo.LoadAd(CreateAdRequest(), curAdID);
     }
@@ -408,8 +413,7 @@ public class AdsManager : MonoSingleton<AdsManager>
         MonoSingleton<HSNotiManager>.instance.Notify<AdsType>(NotifyType.NT_FullSuccess, _AdsType);
 
         Debug.Log(GameUtils_Common.GetLog("풀 광고 로드 시작 "));
-        AdsInfo current = adsInfoList.Find(o => o.type == _AdsType);
-        current.interstitialAd.LoadAd(CreateAdRequest());
+        InitFull(!GameData.optionInfo.removeAds);
 
     }
 
@@ -427,11 +431,6 @@ public class AdsManager : MonoSingleton<AdsManager>
         int len = System.Enum.GetValues(typeof(AdsType)).Length;
         for (int i = 0; i < len; ++i)
         {
-            if (i == 0)
-            {
-                continue;
-            }
-
             adsInfoList.Add(new AdsInfo() { type = (AdsType)i });
         }
     }

@@ -15,7 +15,9 @@ public class BGGroup : MonoBehaviour
 
     private ScrollViewContent scrollViewContent;
 
-    private void Start()
+    // Awake fills the group and takes its height (with the gap above it); Start places it. Every sibling's
+    // Awake has run before any Start, so SetPosition and Resize read complete heights.
+    private void Awake()
     {
         if (grid == null)
         {
@@ -37,6 +39,12 @@ public class BGGroup : MonoBehaviour
             height += tempList.size;
         }
 
+        if (transform.GetSiblingIndex() != 0)
+            height += interval;
+    }
+
+    private void Start()
+    {
         grid.SetLayoutVertical();
         SetPosition();
 
@@ -90,7 +98,6 @@ public class BGGroup : MonoBehaviour
         if (index != 0)
         {
             var numInterval = this.interval;
-            height += numInterval;
             interval += numInterval;
         }
 

@@ -14,7 +14,9 @@ public class BallGroup : MonoBehaviour
 
     private ScrollViewContent scrollViewContent;
 
-    private void Start()
+    // Awake fills the group and takes its height (with the gap above it); Start places it. Every sibling's
+    // Awake has run before any Start, so SetPosition and Resize read complete heights.
+    private void Awake()
     {
         if (grid == null)
         {
@@ -46,6 +48,12 @@ public class BallGroup : MonoBehaviour
             height = (cCustomize_Ball2.Count + (grid.constraintCount - cCustomize_Ball2.Count % grid.constraintCount)) * scale / grid.constraintCount;
         }
 
+        if (transform.GetSiblingIndex() != 0)
+            height += interval;
+    }
+
+    private void Start()
+    {
         grid.SetLayoutVertical();
         SetPosition();
 
@@ -99,7 +107,6 @@ public class BallGroup : MonoBehaviour
         if (index != 0)
         {
             var numInterval = this.interval;
-            height += numInterval;
             interval += numInterval;
         }
 

@@ -98,7 +98,7 @@ public class Barrier : MonoBehaviour
             
             while (true)
             {
-                moveX = (targetX - initPos.x) * (Time.fixedDeltaTime / moveSec);
+                moveX = (targetX - initPos.x) / moveSec;
 
                 if (moveX != 0)
                     break;
@@ -113,7 +113,7 @@ public class Barrier : MonoBehaviour
                     Debug.Log(GameUtils_Common.GetLog(1, targetX, initPos.x, Time.fixedDeltaTime, moveSec));
                 }
 
-                tThis.localPosition += new Vector3(moveX, 0, 0);
+                tThis.localPosition += new Vector3(moveX * Time.deltaTime, 0, 0);
 
                 if (targetX <= tThis.localPosition.x)
                     break;
@@ -130,7 +130,7 @@ public class Barrier : MonoBehaviour
 
             while (true)
             {
-                moveX = (targetX - initPos.x) * (Time.deltaTime / moveSec);
+                moveX = (targetX - initPos.x) / moveSec;
 
                 if (moveX != 0)
                     break;
@@ -145,7 +145,7 @@ public class Barrier : MonoBehaviour
                     Debug.Log(GameUtils_Common.GetLog(2, targetX, initPos.x, Time.deltaTime, moveSec));
                 }
 
-                tThis.localPosition += new Vector3(moveX, 0, 0);
+                tThis.localPosition += new Vector3(moveX * Time.deltaTime, 0, 0);
 
                 if (targetX >= tThis.localPosition.x)
                     break;
@@ -176,7 +176,7 @@ public class Barrier : MonoBehaviour
 
             while (true)
             {
-                moveY = (targetY - initPos.y) * (Time.fixedDeltaTime / moveSec);
+                moveY = (targetY - initPos.y) / moveSec;
                 if (moveY != 0)
                     break;
 
@@ -185,7 +185,7 @@ public class Barrier : MonoBehaviour
 
             while (true)
             {
-                tThis.localPosition += new Vector3(0, moveY, 0);
+                tThis.localPosition += new Vector3(0, moveY * Time.deltaTime, 0);
 
                 if (targetY <= tThis.localPosition.y)
                     break;
@@ -203,7 +203,7 @@ public class Barrier : MonoBehaviour
 
             while (true)
             {
-                moveY = (targetY - initPos.y) * (Time.fixedDeltaTime / moveSec);
+                moveY = (targetY - initPos.y) / moveSec;
 
                 if (moveY != 0)
                     break;
@@ -213,7 +213,7 @@ public class Barrier : MonoBehaviour
 
             while (true)
             {
-                tThis.localPosition += new Vector3(0, moveY, 0);
+                tThis.localPosition += new Vector3(0, moveY * Time.deltaTime, 0);
 
                 if (targetY >= tThis.localPosition.y)
                     break;
@@ -227,14 +227,14 @@ public class Barrier : MonoBehaviour
 	{
         Transform tThis = transform;
 
-        float moveZ = 360f * (Time.deltaTime / moveSec);
+        float moveZ = 360f / moveSec;
 
 		while (true)
 		{   
 			if(isRight)
-				tThis.localEulerAngles -= new Vector3(0f, 0, moveZ);
+				tThis.localEulerAngles -= new Vector3(0f, 0, moveZ * Time.deltaTime);
 			else
-				tThis.localEulerAngles += new Vector3(0f, 0, moveZ);
+				tThis.localEulerAngles += new Vector3(0f, 0, moveZ * Time.deltaTime);
 
 			yield return null;
 		}

@@ -216,7 +216,7 @@ public class Basket : HSNotification
             float _MoveX = 0f;
             while (true)
             {
-                _MoveX = (_MovePos - _InitPos.x) * (Time.deltaTime / moveSec);
+                _MoveX = (_MovePos - _InitPos.x) / moveSec;
                 if (0f != _MoveX)
                 {
                     break;
@@ -233,7 +233,7 @@ public class Basket : HSNotification
                 {
                     Debug.Log(GameUtils_Common.GetLog(1, _MovePos, _InitPos.x, Time.deltaTime, moveSec));
                 }
-                tThis.localPosition += new Vector3(_MoveX * 1f, 0f, 0f);
+                tThis.localPosition += new Vector3(_MoveX * Time.deltaTime, 0f, 0f);
 
                 if (_MovePos <= tThis.localPosition.x)
                 {
@@ -257,7 +257,7 @@ public class Basket : HSNotification
             
             while (true)
             {
-                _MoveX = (_MovePos - _InitPos.x) * (Time.deltaTime / moveSec);
+                _MoveX = (_MovePos - _InitPos.x) / moveSec;
                 if (0f != _MoveX)
                 {
                     break;
@@ -273,7 +273,7 @@ public class Basket : HSNotification
                 {
                     Debug.Log(GameUtils_Common.GetLog(2, _MovePos, _InitPos.x, Time.deltaTime, moveSec));
                 }
-                tThis.localPosition += new Vector3(_MoveX * 1f, 0f, 0f);
+                tThis.localPosition += new Vector3(_MoveX * Time.deltaTime, 0f, 0f);
 
                 if (_MovePos >= tThis.localPosition.x)
                 {
@@ -305,7 +305,7 @@ public class Basket : HSNotification
 
             while (true)
             {
-                _MoveY = (_MovePos - _InitPos.y) * (Time.deltaTime / moveSec);
+                _MoveY = (_MovePos - _InitPos.y) / moveSec;
                 if (0f != _MoveY)
                 {
                     break;
@@ -318,7 +318,7 @@ public class Basket : HSNotification
             
             while (true)
             {
-                tThis.localPosition += new Vector3(0f, _MoveY, 0f);
+                tThis.localPosition += new Vector3(0f, _MoveY * Time.deltaTime, 0f);
 
                 if (_MovePos <= tThis.localPosition.y)
                 {
@@ -341,7 +341,7 @@ public class Basket : HSNotification
             
             while (true)
             {
-                _MoveY = (_MovePos - _InitPos.y) * (Time.deltaTime / moveSec);
+                _MoveY = (_MovePos - _InitPos.y) / moveSec;
                 if (0f != _MoveY)
                 {
                     break;
@@ -353,7 +353,7 @@ public class Basket : HSNotification
             }
             while (true)
             {
-                tThis.localPosition += new Vector3(0, _MoveY, 0);
+                tThis.localPosition += new Vector3(0, _MoveY * Time.deltaTime, 0);
 
                 if (_MovePos >= tThis.localPosition.y)
                 {

@@ -35,6 +35,7 @@ public class CSVReader
 
         string[] rows = line.Split(',');
         int row = (collumnCnt == 0) ? rows.Length : collumnCnt;
+        if (rows.Length < row) System.Array.Resize(ref rows, row);
 
         for (int i = 0; i < row; ++i)
         {

@@ -311,8 +311,8 @@ public class DataTableManager : MonoSingleton<DataTableManager>
 		int len = split.Length;
 		for (int i=4; i<lineValue.Length; i++) 
 		{
-			string[] lineSplit = lineValue[i].Split (new char[] { '\r', ',' }, StringSplitOptions.RemoveEmptyEntries);
-			if (lineSplit.Length <= 0)
+			string[] lineSplit = lineValue[i].TrimEnd ('\r').Split (',');
+			if (lineValue[i].Trim ().Length <= 0)
 				break;
 			List<string> temp = lineSplit.ToList();
 

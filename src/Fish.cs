@@ -13,7 +13,7 @@ public class Fish : HSNotification {
     private bool eatIce = false;
 
     private void OnTriggerEnter2D(Collider2D collision) {
-        if (collision.tag != "Ball") {
+        if (collision.tag != "Ball" || eatIce) {
             return;
         }
 

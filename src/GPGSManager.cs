@@ -55,7 +55,7 @@ public class GPGSManager : MonoSingleton<GPGSManager>
         PlayGamesPlatform.Activate();
         print(GameUtils_Common.GetLog("2"));
 
-        Sign((_Access) =>
+        Sign(() =>
         {
             print(GameUtils_Common.GetLog("구글 로그인 완료"));
             var id = ((PlayGamesLocalUser)Social.localUser).GetIdToken();

@@ -300,7 +300,7 @@ public class GameUI : HSNotification
             cCustomize_Ball ball = MonoSingleton<DataTableManager>.instance.Customize_Ball.Find(o => o.CustomizeBallType == ballList[i].customizeBallType);
 
             if (ball.CumstomizeConditionType != CumstomizeConditionType.CCT_Mission && ballList[i].newBall)
-                break;
+                continue;
 
             MonoSingleton<UIManager>.instance.Add<UnLockedBallUI>().SetInfo(ball);
         }

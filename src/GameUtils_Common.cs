@@ -178,7 +178,7 @@ public class GameUtils_Common {
     public static void StartCoroutine(bool _Stop, MonoBehaviour _Obj, System.Collections.IEnumerator _Coroutine, ref System.Collections.IEnumerator _ValueableCoroutine) {
         // Unity cannot start a coroutine on an inactive GameObject, so the call returns here and
         // the coroutine, along with any callback it would run, never starts.
-        if (!_Obj.gameObject.activeSelf) {
+        if (_Obj == null || !_Obj.gameObject.activeSelf) {
             return;
         }
 
@@ -204,7 +204,7 @@ public class GameUtils_Common {
     // 코루틴 중지
     public static void StopCoroutine(MonoBehaviour _Obj, ref System.Collections.IEnumerator _ValueableCoroutine)
     {
-        if (!_Obj.gameObject.activeSelf) {
+        if (_Obj == null || !_Obj.gameObject.activeSelf) {
             return;
         }
 
@@ -258,7 +258,7 @@ public class GameUtils_Common {
                          .ToList();
 
         for (int i = 0; i < list.Count; i++) {
-            memberResult = memberResult + list[i].ToString() + "  , " + list[i].GetType() + "\n";
+            memberResult = memberResult + list[i]?.ToString() + "  , " + list[i]?.GetType() + "\n";
         }
 
         return memberResult;

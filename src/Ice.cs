@@ -14,7 +14,7 @@ public class Ice : HSNotification
 
 	void OnTriggerEnter2D(Collider2D collision)
 	{
-		if (collision.tag != "Ball")
+		if (collision.tag != "Ball" || eatIce)
 			return;
 
 		Receive();

@@ -1,6 +1,6 @@
 /*
  * Logo scene: applies a saved remove-ads purchase and starts ad initialisation. After waitSec, and
- * once ads are loaded, it either loads the game scene or shows the blind screen with a banner and
+ * once ads are loaded (5 s at most), it either loads the game scene or shows the blind screen with a banner and
  * a game-start ad.
  */
 using System.Collections;
@@ -54,12 +54,15 @@ public class Logo : HSNotification
 			yield return new WaitForSeconds(0.1f);
 		}
 		//모든 광고 가능할 때까지 대기
+		float adsWaitSec = 0f;
 		while (true)
 		{
 			// Waits until exactly three ads are loaded; with ads removed the two full-screen ads are
-			// never loaded, so it does not wait for them.
-			if (MonoSingleton<AdsManager>.instance.loadedAdsList.Count == 3 || GameData.optionInfo.removeAds)
+			// never loaded, so it does not wait for them. An ad that fails to load never counts, so
+			// after 5 s the logo goes on with what has loaded.
+			if (MonoSingleton<AdsManager>.instance.loadedAdsList.Count == 3 || GameData.optionInfo.removeAds || adsWaitSec >= 5f)
 				break;
+			adsWaitSec += 0.1f;
 			yield return new WaitForSeconds(0.1f);
 		}
 

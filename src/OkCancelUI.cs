@@ -34,7 +34,7 @@ public class OkCancelUI : MonoBehaviour
 
     public void Set(string _Explain, string _Button, string _Button2, UnityAction _CB)
     {
-        Set(_Explain, _Button, _Button2, () => { MonoSingleton<UIManager>.instance.Remove<OkCancelUI>(); }, null);
+        Set(_Explain, _Button, _Button2, _CB, null);
     }
 
     public void Set(string _Explain, string _Button, string _Button2, UnityAction _CB, UnityAction _NoCB)

@@ -22,7 +22,8 @@ public class PauseChallengeUI : MonoBehaviour {
         // Picks the challenge reward ball whose condition number equals the current challenge's
         // stage.
         cCustomize_Ball cBallData = MonoSingleton<DataTableManager>.instance.Customize_Ball.Find(o => o.CumstomizeConditionType == CumstomizeConditionType.CCT_Challenge && o.ConditionNum == MonoSingleton<ChallengeManager>.instance.GetChallengeDetailInfo(GameData.challengeInfo.currentType).stage);
-        ballImage.sprite = GameUtils_Ball.GetBallSprite(cBallData.CustomizeBallType);
+        if (cBallData != null)
+            ballImage.sprite = GameUtils_Ball.GetBallSprite(cBallData.CustomizeBallType);
     }
 
 	public void OnGiveUp() {

@@ -119,9 +119,6 @@ public class ScoreManager : MonoSingleton<ScoreManager>
     {
         GameData.inGameInfo.score += _Score;
         MonoSingleton<UIManager>.instance.Get<GameUI>().AddScore();
-        // The mission gets the best score as it stood before this addition, so a new record
-        // reaches the mission on the next AddScore call.
-        MonoSingleton<MissionManager>.instance.SetMissionValue(MissionType.MT_HighScore, GameData.inGameInfo.bestScore); // 최고 점수 달성
 
         if (GameData.inGameInfo.bestScore < GameData.inGameInfo.score)
         {
@@ -137,6 +134,9 @@ public class ScoreManager : MonoSingleton<ScoreManager>
 
             MonoSingleton<HSNotiManager>.instance.Notify(NotifyType.NT_UpdateBestScore);
         }
+
+        // The mission gets the best score after this addition, so a new record reaches it at once.
+        MonoSingleton<MissionManager>.instance.SetMissionValue(MissionType.MT_HighScore, GameData.inGameInfo.bestScore); // 최고 점수 달성
     }
 
     public void AddBumpedScore()

@@ -64,6 +64,7 @@ public class SoundManager : MonoSingleton<SoundManager>
         string sourcePath = "Sound/" + sourceName;
         AudioClip clip = GameUtils_Resource.Load<AudioClip>(sourcePath);
         source.clip = clip;
+        source.loop = _Loop;
         source.Play();
     }
 

@@ -13,8 +13,8 @@ public class cBarrierPos
     {
         this.BarrierType = (BarrierType)System.Enum.Parse(typeof(BarrierType), args[0]);
         this.BasketPosType = (BasketPosType)System.Enum.Parse(typeof(BasketPosType), args[1]);
-        PosX = float.Parse(args[2]);
-        PosY = float.Parse(args[3]);
+        PosX = float.Parse(args[2], System.Globalization.CultureInfo.InvariantCulture);
+        PosY = float.Parse(args[3], System.Globalization.CultureInfo.InvariantCulture);
     }
 }
 public class cBarrierPosTable

@@ -26,16 +26,16 @@ public class cChallengeGame
         Num = int.Parse(args[2]);
         IsRight = bool.Parse(args[3]);
         IsBasket = bool.Parse(args[4]);
-        X = float.Parse(args[5]);
-        Y = float.Parse(args[6]);
+        X = float.Parse(args[5], System.Globalization.CultureInfo.InvariantCulture);
+        Y = float.Parse(args[6], System.Globalization.CultureInfo.InvariantCulture);
         this.BarrierType = (BarrierType)System.Enum.Parse(typeof(BarrierType), args[7]);
         this.MoveType = (MoveType)System.Enum.Parse(typeof(MoveType), args[8]);
-        MoveSec = float.Parse(args[9]);
+        MoveSec = float.Parse(args[9], System.Globalization.CultureInfo.InvariantCulture);
         BasketRotation = int.Parse(args[10]);
-        BarrierScaleX = float.Parse(args[11]);
-        BarrierScaleY = float.Parse(args[12]);
-        MinMovePos = float.Parse(args[13]);
-        MaxMovePos = float.Parse(args[14]);
+        BarrierScaleX = float.Parse(args[11], System.Globalization.CultureInfo.InvariantCulture);
+        BarrierScaleY = float.Parse(args[12], System.Globalization.CultureInfo.InvariantCulture);
+        MinMovePos = float.Parse(args[13], System.Globalization.CultureInfo.InvariantCulture);
+        MaxMovePos = float.Parse(args[14], System.Globalization.CultureInfo.InvariantCulture);
     }
 }
 public class cChallengeGameTable

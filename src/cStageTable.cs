@@ -28,9 +28,9 @@ public class cStage
         StageRate1 = int.Parse(args[2]);
         BarrierType = (BarrierType)Enum.Parse(typeof(BarrierType), args[3]);
         MoveType = (MoveType)Enum.Parse(typeof(MoveType), args[4]);
-        MoveSec = float.Parse(args[5]);
+        MoveSec = float.Parse(args[5], System.Globalization.CultureInfo.InvariantCulture);
         BasketRotation = int.Parse(args[6]);
-        MinMovePos = float.Parse(args[7]);
-        MaxMovePos = float.Parse(args[8]);
+        MinMovePos = float.Parse(args[7], System.Globalization.CultureInfo.InvariantCulture);
+        MaxMovePos = float.Parse(args[8], System.Globalization.CultureInfo.InvariantCulture);
     }
 }

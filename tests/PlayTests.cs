@@ -41,6 +41,27 @@ public class PlayTests : GameTest
 		NoErrors();
 	}
 
+	[Fact]
+	public void BarriersAndMovingBasketsKeepTheirMoveSecWhileTheFrameRateChanges()
+	{
+		Launch();
+		var barriers = MonoSingleton<BarrierManager>.instance;
+		var basket = MonoSingleton<BasketManager>.instance.basket1;
+		barriers.horizontal.SetInfo(BarrierType.BT_HorizontalLine, MoveType.MT_None, 2f, 1f, -1f, false);
+		barriers.vertical.SetInfo(BarrierType.BT_VerticalLine, MoveType.MT_None, 2f, 1f, -1f, false);
+		barriers.lineRotation.SetInfo(BarrierType.BT_LineRotation, MoveType.MT_None, 2f, 1f, -1f, false);
+		basket.SetInfo(BarrierType.BT_None, MoveType.MT_Horizontal, 2f, false, 1f, -1f);
+		var start = (barriers.horizontal.transform.localPosition.x, barriers.vertical.transform.localPosition.y, barriers.lineRotation.transform.localEulerAngles.z, basket.transform.localPosition.x);
+		// Half a pass of 2 s: 0.5 s at 60 frames a second, then 0.5 s at 20.
+		for (int i = 0; i < 30; i++) Engine.Frame(1f / 60f);
+		for (int i = 0; i < 10; i++) Engine.Frame(0.05f);
+		Assert.Equal(start.Item1 + 0.5f, barriers.horizontal.transform.localPosition.x, 0.02f);
+		Assert.Equal(start.Item2 + 0.5f, barriers.vertical.transform.localPosition.y, 0.02f);
+		Assert.Equal(start.Item3 + 180f, barriers.lineRotation.transform.localEulerAngles.z, 1f);
+		Assert.Equal(start.Item4 + 0.5f, basket.transform.localPosition.x, 0.02f);
+		NoErrors();
+	}
+
 	/// <summary>Launches with Stage.csv's row as the only stage GameManager can draw next, scores at the start, then
 	/// throws; true when each throw scored. The same seed places the baskets alike at each launch.</summary>
 	static bool Scores(cStage row, params Vector2[] throws)

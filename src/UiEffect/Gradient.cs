@@ -58,6 +58,8 @@ public class Gradient : BaseMeshEffect
     public void ModifyVertices(List<UIVertex> vertexList)
     {
         int vertexCount = vertexList.Count;
+        if (vertexCount == 0)
+            return;
         float bottomY = vertexList[0].position.y;
         float topY = vertexList[0].position.y;
         // Finds the lowest and highest y, starting from the first vertex.

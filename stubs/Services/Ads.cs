@@ -1,5 +1,7 @@
 // Stand-in for the Google Mobile Ads plugin (with AppLovin mediation). Plain, headless: ads "load" at once
-// and "play" at once; every event is raised synchronously on the caller's thread.
+// and "play" at once; every event is raised synchronously on the caller's thread. An interstitial is used once: a
+// shown one loads no other ad. ADS_NO_FILL, when set, names a part of the ad unit ids that get no ad (their
+// loads fail), as a network with nothing to serve them.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -28,13 +30,21 @@ namespace GoogleMobileAds.Api
     // The stand-in's own base: what the three ad kinds share (load, open, fail, close).
     public abstract class Ad
     {
+        public static string NoFill = Environment.GetEnvironmentVariable("ADS_NO_FILL");
         protected string adUnitId;
         protected bool loaded;
         public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed, OnAdLeavingApplication;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
-        protected void Load(AdRequest request)
+        protected void Load(AdRequest request, string refusal = null)
         {
+            refusal ??= !string.IsNullOrEmpty(NoFill) && adUnitId.Contains(NoFill) ? "No fill" : null;
+            if (refusal != null)
+            {
+                Debug.Log($"[Ads] {GetType().Name} {adUnitId} failed to load: {refusal}");
+                OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = refusal });
+                return;
+            }
             loaded = true;
             Debug.Log($"[Ads] {GetType().Name} {adUnitId} loaded ({string.Join(",", request.Extras)})");
             OnAdLoaded?.Invoke(this, EventArgs.Empty);
@@ -57,6 +67,8 @@ namespace GoogleMobileAds.Api
 
         protected void Close() { Debug.Log($"[Ads] {GetType().Name} {adUnitId} closed"); OnAdClosed?.Invoke(this, EventArgs.Empty); }
 
+        public void Destroy() { loaded = false; Debug.Log($"[Ads] {GetType().Name} {adUnitId} destroyed"); }
+
         protected void ClearBase() { OnAdLoaded = OnAdOpening = OnAdClosed = OnAdLeavingApplication = null; OnAdFailedToLoad = null; }
     }
 
@@ -71,9 +83,10 @@ namespace GoogleMobileAds.Api
 
     public class InterstitialAd : Ad
     {
+        bool shown;
         public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
-        public void LoadAd(AdRequest request) => Load(request);
-        public void Show() { if (Open()) Close(); }
+        public void LoadAd(AdRequest request) => Load(request, shown ? "This interstitial was shown already: a new one loads the next ad" : null);
+        public void Show() { if (Open()) { shown = true; Close(); } }
     }
 
     public class RewardBasedVideoAd : Ad

@@ -1,8 +1,8 @@
 // Stand-in for the Google Play Games plugin. Plain, headless: sign-in succeeds as the local player (named after
-// the OS user); saved games (the "cloud") are kept by name in a JSON file, PLAYGAMES_FILE or else PlayGames.json
-// in the working folder, read at the first use after a launch and written on each commit, so two folders that
-// name one file are two devices on one account. Leaderboards keep each player's best score for the life of the
-// process. Callbacks run synchronously.
+// the OS user), unless PLAYGAMES_SIGNIN is "cancel" (the player closes the sign-in); saved games (the "cloud")
+// are kept by name in a JSON file, PLAYGAMES_FILE or else PlayGames.json in the working folder, read at the first
+// use after a launch and written on each commit, so two folders that name one file are two devices on one
+// account. Leaderboards keep each player's best score for the life of the process. Callbacks run synchronously.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -97,8 +97,16 @@ namespace GooglePlayGames
         public string id => authenticated ? "player-" + Environment.UserName : null;
         public bool authenticated { get; internal set; }
 
+        public static bool Cancel = Environment.GetEnvironmentVariable("PLAYGAMES_SIGNIN") == "cancel";
+
         public void Authenticate(Action<bool> callback)
         {
+            if (Cancel)
+            {
+                Debug.Log("[PlayGames] sign-in cancelled");
+                callback(false);
+                return;
+            }
             authenticated = true;
             Debug.Log($"[PlayGames] signed in as {userName} ({id})");
             callback(true);
