@@ -127,6 +127,9 @@ public class BonusShopTests : GameTest
 		Assert.All(sound.bgmScourceList, s => Assert.Equal(0, s.volume));
 		App.Flip("SoundToggle");
 		Assert.Equal(1, AudioListener.volume);
+		Assert.DoesNotContain(sound.sourceList, s => s.isPlaying);
+		sound.Play(SoundType.ST_Goal, true);
+		Assert.Contains(sound.sourceList, s => s.isPlaying && s.loop);
 
 		Assert.Contains("purchase of remove_ads: no payment made", Log(() => Tap("RemoveAdsButton")));
 		Assert.True(ui.removeAdsButton.interactable);
@@ -200,9 +203,18 @@ public class BonusShopTests : GameTest
 		Assert.DoesNotContain("NormalGameOver shown", Show());
 		Assert.Equal(next, GameData.optionInfo.lastViewFullAdsTick);
 		GameData.optionInfo.lastViewFullAdsTick = 0;
+		Assert.Contains("NormalGameOver shown", Show()); // an interstitial is used once: a new one was loaded
+		GameData.optionInfo.lastViewFullAdsTick = 0;
 		GameData.optionInfo.removeAds = true;
 		Assert.DoesNotContain("NormalGameOver shown", Show());
 		Assert.InRange(GameData.optionInfo.lastViewFullAdsTick - Now, Sec(119), Sec(120));
+
+		// The ad list made by the inspector's context menu holds every type.
+		var manager = MonoSingleton<AdsManager>.instance;
+		manager.Set();
+		GameData.optionInfo.removeAds = false;
+		manager.InitAds();
+		Assert.NotNull(manager.adsInfoList.Single(i => i.type == AdsManager.AdsType.AT_Full_GameStart).interstitialAd);
 		NoErrors();
 	}
 

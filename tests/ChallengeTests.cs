@@ -148,6 +148,14 @@ public class ChallengeTests : GameTest
 		Open();
 		Assert.Equal(1, Time.timeScale);
 		Assert.False(Info.challengeState);
+
+		// A stage with no reward ball in the table: the popup opens all the same.
+		MonoSingleton<DataTableManager>.instance.Customize_Ball.RemoveAll(b => b.CumstomizeConditionType == CumstomizeConditionType.CCT_Challenge);
+		Tap("CloseUIButton");
+		Play(ChallengeGameType.CGT_TimeOut);
+		Tap("CloseUIButton");
+		Open("ChallengeIngameUI", "PauseChallengeUI");
+		Assert.True(Screen<PauseChallengeUI>().notNormalChallenge.activeSelf);
 		NoErrors();
 	}
 

@@ -218,6 +218,11 @@ public class GameFlowTests : GameTest
 		Assert.Equal(new[] { "GameUI", "OkUI" }, Screens());
 		Assert.Equal("first", ui.Get<OkUI>().explainText.text);
 		ui.Remove<OkUI>();
+		bool ok = false;
+		ui.Add<OkCancelUI>().Set("sure?", "Sure", "Later", () => ok = true);
+		Tap("OkButton");
+		Assert.True(ok);
+		Assert.Equal(new[] { "GameUI" }, Screens());
 
 		var menu = UI.activeFalseOpenOtherUI[0];
 		Tap("SettingButton");
@@ -255,6 +260,7 @@ public class GameFlowTests : GameTest
 		Assert.Equal(2, GameUtils_Common.ToSec(25000000));
 		string Text(long sec) => GameUtils_Common.ToTimeText(GameUtils_Common.ToTick(sec));
 		Assert.Equal(new[] { "1:2:5", "1:5", "9", "1:0:0" }, new[] { Text(3725), Text(65), Text(9), Text(25 * 3600) });
+		Assert.StartsWith("0  , System.Int32\n  , \n", GameUtils_Common.GetMember(new CloudTestClass())); // testString is null
 		Color32 c = GameUtils_Common.ToColor("FF8000");
 		Assert.Equal((255, 128, 0, 255), (c.r, c.g, c.b, c.a));
 	}

@@ -23,6 +23,18 @@ public class PlayTests : GameTest
 		Assert.Equal(baskets.basket0.transform.position, ball.transform.position);
 		Assert.True(MonoSingleton<GPGSManager>.instance.IsSigned());
 		NoErrors();
+
+		// A reward ad that gets no fill: the logo waits for it 5 s at most.
+		GoogleMobileAds.Api.Ad.NoFill = "AT_Reward";
+		try
+		{
+			Launch("Logo");
+			Run(4);
+			Assert.Equal("Logo", Engine.ActiveScene);
+			Run(3);
+			Assert.Equal("Scenes/Basketball", Engine.ActiveScene);
+		}
+		finally { GoogleMobileAds.Api.Ad.NoFill = null; }
 	}
 
 	[Fact]

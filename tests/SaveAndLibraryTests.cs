@@ -133,10 +133,11 @@ public class SaveAndLibraryTests : GameTest
 		Assert.Equal(new[] { "ST_BGM_1", "bgm_1" }, lines[4].Split(','));
 		Assert.Equal(new[] { "SoundType", "SourceName" }, new CSVReader(sound).ReadCSVLine());
 
-		var csv = new CSVReader(System.Text.Encoding.UTF8.GetBytes("a,b,c\r\n\r\n1,,3\nx,y\\nz,w,extra"));
+		var csv = new CSVReader(System.Text.Encoding.UTF8.GetBytes("a,b,c\r\n\r\n1,,3\nx,y\\nz,w,extra\n4,5"));
 		Assert.Equal(new[] { "a", "b", "c" }, csv.ReadCSVLine());
 		Assert.Equal(new[] { "1", "0", "3" }, csv.ReadCSVLine());
 		Assert.Equal(new[] { "x", "y\nz", "w" }, csv.ReadCSVLine());
+		Assert.Equal(new[] { "4", "5", "0" }, csv.ReadCSVLine()); // a short row: its missing cells as empty ones
 		Assert.Null(csv.ReadCSVLine());
 	}
 
@@ -158,6 +159,7 @@ public class SaveAndLibraryTests : GameTest
 		Drag(GoalDrag);
 		gradient.ModifyMesh(mesh);
 		Assert.Equal(new[] { (0, 200), (200, 0), (100, 100) }, Colours());
+		gradient.ModifyMesh(new VertexHelper()); // an empty text: nothing to colour
 		UiEffectListPool<UIVertex>.Release(list);
 		Assert.Empty(list);
 		Assert.Same(list, UiEffectListPool<UIVertex>.Get());
@@ -184,22 +186,48 @@ public class SaveAndLibraryTests : GameTest
 	{
 		var file = Path.Combine(AppContext.BaseDirectory, "Resources", "DataTable", "TestBasket.csv");
 		File.WriteAllText(file, "BasketType,Net,Back,Front\nenum,string,string,string\nBT_NotGoal,skipped,skipped,skipped\n-\n"
-			+ "BT_Current,n1,b1,f1\nBT_ChallengeGoal,n2\nBT_Bogus,n3,b3,f3\nBT_NotGoal,n4,b4,f4,extra\n");
+			+ "BT_Current,n1,b1,f1\nBT_ChallengeGoal,n2\nBT_Bogus,n3,b3,f3\nBT_NotGoal,n4,b4,f4,extra\nBT_Current,n5,,f5\n");
+		var stage = Path.Combine(AppContext.BaseDirectory, "Resources", "DataTable", "TestStage.csv");
+		File.WriteAllText(stage, "StageType,StageRate0,StageRate1,BarrierType,MoveType,MoveSec,BasketRotation,MinMovePos,MaxMovePos\n-\n-\n-\n"
+			+ "ST_Normal,0,10,BT_HorizontalLine,MT_None,1.5,0,-0.5,1\n");
+		var culture = CultureInfo.CurrentCulture;
 		try
 		{
+			var tables = MonoSingleton<DataTableManager>.instance;
 			List<cBasket> rows = null;
-			var log = Logged(() => rows = MonoSingleton<DataTableManager>.instance.TableLoader<cBasket>("TestBasket"));
-			Assert.Equal(new[] { BasketType.BT_Current, BasketType.BT_ChallengeGoal, BasketType.BT_NotGoal }, rows.Select(r => r.BasketType));
+			var log = Logged(() => rows = tables.TableLoader<cBasket>("TestBasket"));
+			Assert.Equal(new[] { BasketType.BT_Current, BasketType.BT_ChallengeGoal, BasketType.BT_NotGoal, BasketType.BT_Current }, rows.Select(r => r.BasketType));
 			Assert.Equal(("n2", "", ""), (rows[1].BasketNetImgName, rows[1].BasketBackImgName, rows[1].BasketFrontImgName));
 			Assert.Equal("f4", rows[2].BasketFrontImgName);
+			Assert.Equal(("n5", "", "f5"), (rows[3].BasketNetImgName, rows[3].BasketBackImgName, rows[3].BasketFrontImgName));
 			Assert.Contains(log, l => l.Contains("TestBasket , 테이블의  , 6 ,  라인"));
+
+			// On a device whose numbers read 1.234,5 the tables still read with a dot.
+			var comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+			(comma.NumberFormat.NumberDecimalSeparator, comma.NumberFormat.NumberGroupSeparator) = (",", ".");
+			CultureInfo.CurrentCulture = comma;
+			var row = tables.TableLoader<cStage>("TestStage").Single();
+			Assert.Equal((1.5f, -0.5f, 1f), (row.MoveSec, row.MinMovePos, row.MaxMovePos));
+			Assert.Equal(1.5f, tables.TableLoader<cBarrierPos>("BarrierPos")[0].PosX);
+			Assert.Equal(-1.68f, tables.TableLoader<cChallengeGame>("ChallengeGame")[0].X);
 		}
-		finally { File.Delete(file); }
+		finally { CultureInfo.CurrentCulture = culture; File.Delete(file); File.Delete(stage); }
 	}
 
 	[Fact]
 	public void SignedOutTheCloudAndLeaderboardCallsFailWithoutAskingPlayGames()
 	{
+		// The player closes the sign-in at the launch: nothing goes to Firebase or the cloud.
+		GooglePlayGames.PlayGamesLocalUser.Cancel = true;
+		try
+		{
+			var launch = Logged(() => Launch());
+			Assert.Contains("[PlayGames] sign-in cancelled", launch);
+			Assert.DoesNotContain(launch, l => l.Contains("구글 로그인 완료") || l.StartsWith("[PlayGames] open"));
+			Assert.True(string.IsNullOrEmpty(GameData.optionInfo.deviceID));
+		}
+		finally { GooglePlayGames.PlayGamesLocalUser.Cancel = false; }
+
 		Launch("GoogleSDKSample");
 		var sample = UnityEngine.Object.FindObjectOfType<GoogleSDKSample>();
 		var gpgs = MonoSingleton<GPGSManager>.instance;
