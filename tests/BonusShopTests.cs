@@ -1,4 +1,4 @@
-// Jobs 8 (bonus), 12 (shop) and 13 (settings), and the rules of BonusManager, HSAdsManager.ViewFullAds,
+// The bonus game, the shop and the settings, and the rules of BonusManager, HSAdsManager.ViewFullAds,
 // BillingManager and Routine_Wallet.UseResource.
 using System;
 using System.IO;

@@ -1,4 +1,4 @@
-// Job 9: the challenges. Stage 1 of every type holds three baskets: the game's two start baskets and a third mirrored
+// The challenges. Stage 1 of every type holds three baskets: the game's two start baskets and a third mirrored
 // above the second, so GoalDrag and its mirror carry the ball from basket to basket.
 using System.Linq;
 using System.Threading;

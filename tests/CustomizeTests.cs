@@ -1,4 +1,4 @@
-// Jobs 10, 11 and 14: customize, roulette and missions; then the rules of CustomizeManager and MissionManager.
+// Customize, roulette and missions; then the rules of CustomizeManager and MissionManager.
 using System;
 using System.Linq;
 using UnityEngine;

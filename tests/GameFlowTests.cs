@@ -1,4 +1,4 @@
-// Jobs 3 to 7 (miss, pickups, super guide line, pause, best score) and the rules of ScoreManager, UIManager and
+// A miss, pickups, the super guide line, pause and the best score, and the rules of ScoreManager, UIManager and
 // GameUtils_Common.
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Jobs 1 and 2: the launch and a shot that scores; every barrier layout leaves a shot that scores.
+// The launch and a shot that scores; every barrier layout leaves a shot that scores.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Jobs 15 to 17: saving (local, cloud, reminders), the SDK test screens, the library pieces no screen uses;
+// Saving (local, cloud, reminders), the SDK test screens, the library pieces no screen uses;
 // then the rules of TableLoader, of GPGSManager signed out and of DataManager's local data.
 using System;
 using System.Collections.Generic;
