@@ -360,7 +360,7 @@ public class GPGSManager : MonoSingleton<GPGSManager>
         int size = 10000;
         if (str.Length > size)
         {
-            var s = str.ToString();
+            var s = str;
             while (s.Length > 0)
             {
                 // A remainder of exactly 10000 characters takes the else branch, which leaves an

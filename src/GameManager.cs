@@ -135,7 +135,7 @@ public class GameManager : MonoSingleton<GameManager>
             {
                 Vector2 force = GetForce(inputPos);
 
-                if (force.magnitude > 35)
+                if (force.magnitude > GameConst.dragMinPower)
                 {
                     GameData.inGameInfo.started = true;
 
@@ -382,9 +382,7 @@ public class GameManager : MonoSingleton<GameManager>
     {
         MonoSingleton<SoundManager>.instance.Play(SoundType.ST_Throw);
 
-        Vector2 vDir = Vector2.zero;
-        vDir = GetForce(Input.mousePosition) * deltaTime * 60.0f;
-        ball.Shoot(vDir);
+        ball.Shoot(GetForce(Input.mousePosition) * deltaTime * GameConst.shootPower);
     }
 
     public void CalculatePath(Vector2 _Power)
@@ -422,10 +420,10 @@ public class GameManager : MonoSingleton<GameManager>
 
         vVec.y = Mathf.Clamp(vVec.y, 0, vVec.y);
 
-        Vector2 vDiretion = vVec * 0.5f;
-        if (vDiretion.magnitude > 150)
+        Vector2 vDiretion = vVec * GameConst.ballPower;
+        if (vDiretion.magnitude > GameConst.dragMaxPower)
         {
-            vDiretion *= 150 / vDiretion.magnitude;
+            vDiretion *= GameConst.dragMaxPower / vDiretion.magnitude;
         }
 
         return vDiretion;

@@ -27,15 +27,13 @@ public class GameUtils_Common {
     /// the same unit GetCurTick returns.
     /// </summary>
     public static long ToTick(long _Sec) {
-        long t = _Sec * 10000000;
-        return t;
+        return _Sec * 10000000;
     }
 
     public static long ToSec(long _Tick) {
         
         // Multiplies by one ten-millionth and truncates, so 25,000,000 ticks gives 2 seconds.
-        long s = (long)(_Tick * 0.0000001);
-        return s;
+        return (long)(_Tick * 0.0000001);
     }
 
     /// <summary>
@@ -44,13 +42,13 @@ public class GameUtils_Common {
     /// gives 9.
     /// </summary>
     public static string ToTimeText(long _Tick) {
-        long sec12 = ToSec(_Tick);
+        long totalSec = ToSec(_Tick);
 
-        int s = (int)(sec12 % 60);
-        int m = (int)(sec12 % 3600 / 60);
-        int d = (int)(sec12 % 86400 / 3600);
-        if (d > 0) {
-            return string.Format("{0}:{1}:{2}", d, m, s);
+        int s = (int)(totalSec % 60);
+        int m = (int)(totalSec % 3600 / 60);
+        int h = (int)(totalSec % 86400 / 3600);
+        if (h > 0) {
+            return string.Format("{0}:{1}:{2}", h, m, s);
         }
         else if (m > 0) {
             return string.Format("{0}:{1}", m, s);
@@ -84,8 +82,7 @@ public class GameUtils_Common {
     }
 
     public static long GetCurTick() {
-        long t = System.DateTime.UtcNow.Ticks;
-        return t;
+        return System.DateTime.UtcNow.Ticks;
     }
 
     public static void DestroyChild(Transform _Parent) {
@@ -327,7 +324,7 @@ public class GameUtils_Common {
     public static float GetRectTransfomHeight(RectTransform _RT) {
         // Both ends start at 0, so the height always spans the root's local origin: a single child
         // with top offset 50 and bottom offset -50 at local y 10 reaches 60 and -40, giving 100.
-        RectTransform[] allRTHeights = _RT.GetComponentsInChildren<RectTransform>();
+        RectTransform[] allRTs = _RT.GetComponentsInChildren<RectTransform>();
 
         // 최대 높이
         float maxY = 0;
@@ -335,9 +332,9 @@ public class GameUtils_Common {
         // 최소 높이
         float minY = 0;
 
-        for (int i = 0; i < allRTHeights.Length; i++) {
-            float calMax = allRTHeights[i].offsetMax.y + allRTHeights[i].localPosition.y;
-            float calMin = allRTHeights[i].offsetMin.y + allRTHeights[i].localPosition.y;
+        for (int i = 0; i < allRTs.Length; i++) {
+            float calMax = allRTs[i].offsetMax.y + allRTs[i].localPosition.y;
+            float calMin = allRTs[i].offsetMin.y + allRTs[i].localPosition.y;
 
             // 최대 높이 측정시 offsetMax 에 대상의 localPosition y 를 더해준다 (Top Anchor 고려)
             if (maxY < (calMax)) {
@@ -379,13 +376,11 @@ public class GameUtils_Common {
     /// UTF-8 both ways, so any text (the Korean strings too) survives a round trip.
     /// </summary>
     public static string ToString(byte[] _Data) {
-        string s = System.Text.Encoding.UTF8.GetString(_Data);
-        return s;
+        return System.Text.Encoding.UTF8.GetString(_Data);
     }
 
     public static byte[] ToBytes(string _Data) {
-        byte[] bytes = System.Text.Encoding.UTF8.GetBytes(_Data);
-        return bytes;
+        return System.Text.Encoding.UTF8.GetBytes(_Data);
     }
 
 

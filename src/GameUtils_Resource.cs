@@ -14,9 +14,7 @@ public class GameUtils_Resource  {
     // 윈도우 Res 핸들링
     public static T Load<T>(string _Path) where T : Object
     {
-        T resource = null;
-
-        resource = Resources.Load<T>(_Path);
+        T resource = Resources.Load<T>(_Path);
 
         if (resource == null)
         {

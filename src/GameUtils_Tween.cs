@@ -60,13 +60,13 @@ public class GameUtils_Tween {
         }
     }
 
-    public static void TweenScale(Transform _TurnObj, Vector3 _LocalScale, float _TurnSec, System.Action _CB = null) {
-        GameUtils_Common.StartCoroutine(MonoSingleton<GameManager>.instance, TweenScaleTimer(_TurnObj, _LocalScale, _TurnSec, _CB), ref tweenScaleTimer);
+    public static void TweenScale(Transform _ScaleObj, Vector3 _LocalScale, float _ScaleSec, System.Action _CB = null) {
+        GameUtils_Common.StartCoroutine(MonoSingleton<GameManager>.instance, TweenScaleTimer(_ScaleObj, _LocalScale, _ScaleSec, _CB), ref tweenScaleTimer);
     }
 
-    private static IEnumerator TweenScaleTimer(Transform _TurnObj, Vector3 _LocalScale, float _TurnSec, System.Action _CB) {
+    private static IEnumerator TweenScaleTimer(Transform _ScaleObj, Vector3 _LocalScale, float _ScaleSec, System.Action _CB) {
 		// A missing target runs the callback at once so that a chain still completes.
-		if(_TurnObj == null) {
+		if(_ScaleObj == null) {
             if (_CB != null) {
                 _CB();
             }
@@ -74,11 +74,11 @@ public class GameUtils_Tween {
 			yield break;
 		}
 
-        Vector3 initPos = _TurnObj.localScale;
+        Vector3 initScale = _ScaleObj.localScale;
 
         float flowSec = 0.0f;
         while (true) {
-            if (flowSec >= _TurnSec) {
+            if (flowSec >= _ScaleSec) {
                 if (_CB != null) {
                     _CB();
                 }
@@ -87,8 +87,8 @@ public class GameUtils_Tween {
 
             flowSec = flowSec + Time.deltaTime;
 
-            if (_TurnObj != null) {
-                _TurnObj.localScale = Vector3.Lerp(initPos, _LocalScale, flowSec / _TurnSec); ;
+            if (_ScaleObj != null) {
+                _ScaleObj.localScale = Vector3.Lerp(initScale, _LocalScale, flowSec / _ScaleSec);
             }
 
             yield return null;
@@ -100,7 +100,7 @@ public class GameUtils_Tween {
     }
 
     private static IEnumerator TweenAngleTimer(Transform _TurnObj, Vector3 _LocalAngle, float _TurnSec, System.Action _CB) {
-        Vector3 initPos = _TurnObj.eulerAngles;
+        Vector3 initAngle = _TurnObj.eulerAngles;
 
         float flowSec = 0.0f;
         while (true) {
@@ -115,22 +115,22 @@ public class GameUtils_Tween {
 
             // Each Euler component is interpolated on its own, so going from 350 to 10 degrees
             // passes through 180 instead of wrapping through 0.
-            _TurnObj.eulerAngles = Vector3.Lerp(initPos, _LocalAngle, flowSec / _TurnSec);
+            _TurnObj.eulerAngles = Vector3.Lerp(initAngle, _LocalAngle, flowSec / _TurnSec);
 
             yield return null;
         }
     }
 
-    public static void TweenTextSize(Text _Text, int _Size, float _TurnSec, System.Action _CB) {
-        GameUtils_Common.StartCoroutine(MonoSingleton<GameManager>.instance, TweenTextSizeTimer(_Text, _Size, _TurnSec, _CB), ref tweenTextSizeTimer);
+    public static void TweenTextSize(Text _Text, int _Size, float _SizeSec, System.Action _CB) {
+        GameUtils_Common.StartCoroutine(MonoSingleton<GameManager>.instance, TweenTextSizeTimer(_Text, _Size, _SizeSec, _CB), ref tweenTextSizeTimer);
     }
 
-    private static IEnumerator TweenTextSizeTimer(Text _Text, int _Size, float _TurnSec, System.Action _CB) {
+    private static IEnumerator TweenTextSizeTimer(Text _Text, int _Size, float _SizeSec, System.Action _CB) {
         int initSize = _Text.fontSize;
 
         float flowSec = 0.0f;
         while (true) {
-            if (flowSec >= _TurnSec) {
+            if (flowSec >= _SizeSec) {
                 if (_CB != null) {
                     _CB();
                 }
@@ -141,7 +141,7 @@ public class GameUtils_Tween {
 
             // Truncated to int: going from 20 to 40, a progress of 0.49 gives 29.8, shown as 29,
             // and the final frame gives exactly 40.
-            _Text.fontSize = (int) Mathf.Lerp(initSize, _Size, flowSec / _TurnSec);
+            _Text.fontSize = (int) Mathf.Lerp(initSize, _Size, flowSec / _SizeSec);
 
             yield return null;
         }

@@ -32,7 +32,7 @@ public class HSAdsManager : MonoSingleton<HSAdsManager>
             return;
         }
 
-        GameData.optionInfo.lastViewFullAdsTick = GameUtils_Common.GetCurTick() + GameUtils_Common.ToTick(120);
+        GameData.optionInfo.lastViewFullAdsTick = GameUtils_Common.GetCurTick() + GameUtils_Common.ToTick(GameConst.intervalFullAds);
         Debug.Log(GameUtils_Common.GetLog("광고 볼 시간 초기화됐음 removeads : ", GameData.optionInfo.removeAds));
 
         if (GameData.optionInfo.removeAds)

@@ -30,13 +30,13 @@ public class HSNotification : MonoBehaviour
     protected virtual void AwakeTop() 
     {
         // Passing true also collects inactive children, so hidden "Top" panels get offset too.
-        Transform[] _GetAry = this.GetComponentsInChildren<Transform>(true);
+        Transform[] children = this.GetComponentsInChildren<Transform>(true);
 
-        for (int i=0; i<_GetAry.Length; ++i)
+        for (int i=0; i<children.Length; ++i)
         {
             // Exact name match at any depth below this object.
-            if (_GetAry[i].gameObject.name == "Top")
-                topList.Add(_GetAry[i]);
+            if (children[i].gameObject.name == "Top")
+                topList.Add(children[i]);
         }
 
         if (topList.Count > 0)

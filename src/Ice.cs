@@ -49,7 +49,7 @@ public class Ice : HSNotification
 		var iceTrans = MonoSingleton<UIManager>.instance.Get<GameUI>().iceTrans;
 		gameObject.transform.parent = null;
 		var tCanvas = MonoSingleton<UIManager>.instance.Get<GameUI>().GetComponent<Canvas>();
-		Camera tUICamera = tCanvas.worldCamera as Camera;
+		Camera tUICamera = tCanvas.worldCamera;
 		Camera worldCamera = MonoSingleton<CameraManager>.instance.GetComponent<Camera>();
 		// Maps the UI icon through the canvas camera into screen space, then back through the game
 		// camera, to get a world point lying over the icon.

@@ -69,12 +69,12 @@ public class MissionManager : MonoSingleton<MissionManager>
         MonoSingleton<HSNotiManager>.instance.Notify<MissionType>(NotifyType.NT_UpdateMission, _Type);
     }
 
-    public void SetMissionValue(MissionType _Type, long _AddedValue)
+    public void SetMissionValue(MissionType _Type, long _Value)
     {
         GameData.MissionDetailInfo detail = GameData.missionInfo.infoList.Find(o => o.missionType == _Type);
         // Overwrites the value instead of adding to it, which suits values like a best score;
         // unlocking then works as in AddMissionValue.
-        detail.value = _AddedValue;
+        detail.value = _Value;
 
         GameData.customizeInfo.customizeBallInfoList.ForEach(o =>
         {

@@ -19,7 +19,7 @@ public class OnemoreUI : HSNotification
 
     private IEnumerator SliderCoroutine()
     {
-        long totalTick = GameUtils_Common.ToTick(10);
+        long totalTick = GameUtils_Common.ToTick(GameConst.waitContinueSec);
         long endTick = GameUtils_Common.GetCurTick() + totalTick;
 
         while (true)
@@ -34,7 +34,7 @@ public class OnemoreUI : HSNotification
 
             slider.value = (float)remainTick / totalTick;
 
-            yield return new WaitForSeconds(0.05f);
+            yield return new WaitForSeconds(GameConst.waitForSecond);
         }
     }
 

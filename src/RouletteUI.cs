@@ -46,7 +46,7 @@ public class RouletteUI : HSNotification
 		{
 			free.SetActive(false);
 			pay.SetActive(true);
-			payText.text = 50 + " SPIN";
+			payText.text = GameConst.roulettePay + " SPIN";
 		}
 	}
 
@@ -95,7 +95,7 @@ public class RouletteUI : HSNotification
 		}
 
 		// Spins only when the wallet reports that the 50 ice were taken.
-		Routine_Wallet.UseResource(ResourceType.RT_Ice, 50L, (_Success) =>
+		Routine_Wallet.UseResource(ResourceType.RT_Ice, GameConst.roulettePay, (_Success) =>
 		{
 			if (_Success)
 			{
@@ -128,8 +128,8 @@ public class RouletteUI : HSNotification
 		Debug.Log(GameUtils_Common.GetLog(222, pinAnimator.GetBool("start")));
 		spining = true;
 
-		float attack = Random.Range(70000, 100000);
-		roulette.AddForceAtPosition(new Vector2(attack, 0f), Vector2.zero);
+		float spinForce = Random.Range(70000, 100000);
+		roulette.AddForceAtPosition(new Vector2(spinForce, 0f), Vector2.zero);
 
 		Transform rouletteTrans = roulette.transform;
 		float z = rouletteTrans.localEulerAngles.z;
@@ -146,7 +146,7 @@ public class RouletteUI : HSNotification
 			{
 				break;
 			}
-			yield return new WaitForSeconds(0.05f);
+			yield return new WaitForSeconds(GameConst.waitForSecond);
 		}
 
 		float distance = float.MaxValue;

@@ -25,7 +25,7 @@ public class ScoreIcon : MonoBehaviour
         localPos.z = 0;
         transform.localPosition = localPos;
 
-        GameUtils_Tween.TweenPosition(tTrans, tTrans.position + new Vector3(0, 0.5f, 0), 0.5f, () =>
+        GameUtils_Tween.TweenPosition(tTrans, tTrans.position + new Vector3(0, GameConst.scoreIconFlowHeight, 0), GameConst.scoreIconFlowSec, () =>
         {
             Destroy(gameObject);
         });

@@ -56,7 +56,7 @@ public class ScoreManager : MonoSingleton<ScoreManager>
                 else
                 {
                     GameData.challengeInfo.perfectScore++;
-                    count = Mathf.Clamp(GameData.challengeInfo.perfectScore, 0, 9) + 1;
+                    count = Mathf.Clamp(GameData.challengeInfo.perfectScore, 0, GameConst.maxPerfectScore) + 1;
 
                     text = "Perfect!";
 
@@ -101,7 +101,7 @@ public class ScoreManager : MonoSingleton<ScoreManager>
                 // The streak after the increment is capped at 9, and 1 is added below. So the
                 // first clean shot scores 2, the ninth and later score 10, three bounces score 4
                 // and a rim touch scores 1.
-                addedScore = GameData.inGameInfo.perfectCount > 9 ? 9 : GameData.inGameInfo.perfectCount;
+                addedScore = GameData.inGameInfo.perfectCount > GameConst.maxPerfectScore ? GameConst.maxPerfectScore : GameData.inGameInfo.perfectCount;
                 message = "Perfect!!";
             }
 

@@ -31,15 +31,13 @@ public class SettingUI : HSNotification
 
 	public void OnToggleVibrate(Toggle _Toggle)
 	{
-		bool vib = _Toggle.isOn ? true : false ;
-		GameData.optionInfo.vibrate = vib;
+		GameData.optionInfo.vibrate = _Toggle.isOn;
 		MonoSingleton<HSNotiManager>.instance.Notify(NotifyType.NT_UpdateVibrate);
 	}
 
 	public void OnToggleBGM(Toggle _Toggle)
 	{
-		bool bgm = _Toggle.isOn ? true : false;
-		MonoSingleton<SoundManager>.instance.SetBGM(bgm);
+		MonoSingleton<SoundManager>.instance.SetBGM(_Toggle.isOn);
 	}
 
 	public void OnRemoveAds()

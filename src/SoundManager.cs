@@ -16,8 +16,8 @@ public class SoundManager : MonoSingleton<SoundManager>
     public List<AudioSource> sourceList = new List<AudioSource>();
     public List<AudioSource> bgmScourceList = new List<AudioSource>();
 
-    private int perfectCount = 0;
-    private int bonusCount = 0;
+    private int perfectSoundCount = 0;
+    private int bonusSoundCount = 0;
 
     private Thread mainThread;
     private bool isMainThread;
@@ -27,8 +27,8 @@ public class SoundManager : MonoSingleton<SoundManager>
         listener = GetComponent<AudioListener>();
         AudioListener.volume = GameData.optionInfo.volume;
 
-        perfectCount = MonoSingleton<DataTableManager>.instance.PerfectSound.Count;
-        bonusCount = MonoSingleton<DataTableManager>.instance.BonusSound.Count;
+        perfectSoundCount = MonoSingleton<DataTableManager>.instance.PerfectSound.Count;
+        bonusSoundCount = MonoSingleton<DataTableManager>.instance.BonusSound.Count;
 
         // Recorded so that Play can drop requests from other threads, since Unity audio must be
         // driven from the main thread.
@@ -78,14 +78,14 @@ public class SoundManager : MonoSingleton<SoundManager>
 
         // The modulo wraps the count through the table: with 4 entries, a count of 5 plays entry
         // 1. A count of 0, from an empty table or before Init runs, makes this throw.
-        int index = _Count % perfectCount;
+        int index = _Count % perfectSoundCount;
         cPerfectSound data = MonoSingleton<DataTableManager>.instance.PerfectSound[index];
         Play(data.SoundType);
     }
 
     public void PlayBonus(int _Count)
     {
-        int index = _Count % bonusCount;
+        int index = _Count % bonusSoundCount;
         cBonusSound data = MonoSingleton<DataTableManager>.instance.BonusSound[index];
         Play(data.SoundType);
     }

@@ -89,16 +89,16 @@ public class Trajectory : MonoBehaviour
 
         this.rigidbody2D.isKinematic = false;
 
-        float pathCountDemon = 0.1f;
+        float predictSec = GameConst.guideLineStartDistance;
 
         GameUtils_Common.CenterTimer("start3");
         // Seven passes fill childList[0..6], so the guide needs at least seven children; marker i
         // sits 0.1·(i+1) seconds ahead, the last at 0.7 s.
-        for(int i = 0; i < 7; i++)
+        for(int i = 0; i < GameConst.guideLindDotCount; i++)
         {
             this.rigidbody2D.AddForce(force);
-            childList[i].position = predictRigidBodyPosInTime(this.rigidbody2D, pathCountDemon, i == 6);
-            pathCountDemon += 0.1f;
+            childList[i].position = predictRigidBodyPosInTime(this.rigidbody2D, predictSec, i == GameConst.guideLindDotCount - 1);
+            predictSec += GameConst.guideLineIntervalDistance;
 
             GameUtils_Common.CenterTimer("start4_" + i);
         }
@@ -114,7 +114,7 @@ public class Trajectory : MonoBehaviour
     }
 
     // Helper function to get a RB position in X amount of time.
-    private Vector3 predictRigidBodyPosInTime(Rigidbody2D sourceRigidbody, float timeInSec, bool _Count)
+    private Vector3 predictRigidBodyPosInTime(Rigidbody2D sourceRigidbody, float timeInSec, bool _IsLast)
     {
         float timeLeft = timeInSec;
 
@@ -123,8 +123,7 @@ public class Trajectory : MonoBehaviour
 
         int count = 0;
 
-        float deltaTime = 0;
-        deltaTime = MonoSingleton<GameManager>.instance.deltaTime;
+        float deltaTime = MonoSingleton<GameManager>.instance.deltaTime;
 
         // Only whole steps run: with deltaTime 0.02 and 0.15 s asked, 7 steps (0.14 s) run and the
         // rest is dropped. A deltaTime of zero never ends the loop.
