@@ -258,10 +258,10 @@ public class AdsManager : MonoSingleton<AdsManager>
     {
         AdsInfo current = adsInfoList.Find(o => o.type == _AdsType);
 
-        AdsViewType curTypo = adsViewTypeDic[current.type];
+        AdsViewType curType = adsViewTypeDic[current.type];
 
         //뷰에 뿌려주지 않아야 하는 광고라면 진행하지 않는다.
-        if (curTypo != AdsViewType.Banner)
+        if (curType != AdsViewType.Banner)
         {
             return;
         }

@@ -28,13 +28,13 @@ public class BGGroup : MonoBehaviour
 
         titleText.text = MonoSingleton<DataTableManager>.instance.Customize.Find(o => o.CumstomizeConditionType == conditionType).TitleName;
 
-        List<cCustomize_BG> cCustomize_Base = MonoSingleton<DataTableManager>.instance.Customize_BG.FindAll(o => o.CumstomizeConditionType == conditionType);
+        List<cCustomize_BG> customizeBGList = MonoSingleton<DataTableManager>.instance.Customize_BG.FindAll(o => o.CumstomizeConditionType == conditionType);
 
         GameObject bgList = GameUtils_Resource.Load("UI/Customize/CustomizeBGList");
-        for (int i = 0; i < cCustomize_Base.Count; i++)
+        for (int i = 0; i < customizeBGList.Count; i++)
         {
             var tempList = (GameUtils_Common.AddChild<BGList>(grid.gameObject, bgList));
-            tempList.SetInfo(cCustomize_Base[i]);
+            tempList.SetInfo(customizeBGList[i]);
 
             height += tempList.size;
         }
@@ -87,20 +87,19 @@ public class BGGroup : MonoBehaviour
         RectTransform rt = (RectTransform)transform;
 
         var index = rt.GetSiblingIndex();
-        var interval = 0f;
+        var offsetY = 0f;
 
         BGGroup[] group = transform.parent.GetComponentsInChildren<BGGroup>();
         for (int i = 0; i < index; i++)
         {
-            interval += group[i].height;
+            offsetY += group[i].height;
         }
 
         if (index != 0)
         {
-            var numInterval = this.interval;
-            interval += numInterval;
+            offsetY += interval;
         }
 
-        rt.localPosition -= new Vector3(0, interval, 0);
+        rt.localPosition -= new Vector3(0, offsetY, 0);
     }
 }

@@ -21,11 +21,11 @@ public class BGManager : MonoSingleton<BGManager>
         var tBGType = GameData.customizeInfo.bgCustomizeType;
         var tData = MonoSingleton<DataTableManager>.instance.Customize_BG.Find(o => o.CustomizeBGType == tBGType);
 
-        Color tColor = GameUtils_Common.ToColor(tData.TopHexColor);
-        Color tColor2 = GameUtils_Common.ToColor(tData.BottomHexColor);
+        Color tTopColor = GameUtils_Common.ToColor(tData.TopHexColor);
+        Color tBottomColor = GameUtils_Common.ToColor(tData.BottomHexColor);
 
-        bg.material.SetColor("_Color2", tColor);
-        bg.material.SetColor("_Color", tColor2);
+        bg.material.SetColor("_Color2", tTopColor);
+        bg.material.SetColor("_Color", tBottomColor);
 
         // Old children are destroyed first, so repeated calls leave only one background object.
         GameUtils_Common.DestroyChild(bgObjectRoot.transform);

@@ -49,8 +49,8 @@ public class Ball : HSNotification
             startFlyTick += pauseTick;
         });
 
-        body.drag = 0.7f;
-        body.gravityScale = 2f;
+        body.drag = GameConst.ballSpeed;
+        body.gravityScale = GameConst.ballGravity;
 
         SetInfo();
     }
@@ -62,7 +62,7 @@ public class Ball : HSNotification
             case BallState.BS_READY:
                 break;
             case BallState.BS_FLY:
-                if (GameUtils_Common.ToTick(10) < GameUtils_Common.GetCurTick() - startFlyTick && MonoSingleton<UIManager>.instance.Get<OkUI>() == null && !GameData.inGameInfo.pause)
+                if (GameUtils_Common.ToTick(GameConst.resetGameSec) < GameUtils_Common.GetCurTick() - startFlyTick && MonoSingleton<UIManager>.instance.Get<OkUI>() == null && !GameData.inGameInfo.pause)
                 {
                     string msg = MamaString.Get(5);
 
@@ -160,14 +160,14 @@ public class Ball : HSNotification
         {
             MonoSingleton<BasketManager>.instance.challengeBasketList[GameData.challengeInfo.stage].ShootEffect();
 
-            if (GameData.challengeInfo.perfectScore < 3)
+            if (GameData.challengeInfo.perfectScore < GameConst.ballPerfectEffectStartScore2)
                 basicEffect.SetActive(true);
         }
         else
         {
             MonoSingleton<BasketManager>.instance.GetLowerBasketComponent().ShootEffect();
 
-            if (GameData.inGameInfo.perfectCount < 3L)
+            if (GameData.inGameInfo.perfectCount < GameConst.ballPerfectEffectStartScore2)
             {
                 basicEffect.SetActive(true);
             }
@@ -330,12 +330,12 @@ public class Ball : HSNotification
 
         basicEffect.SetActive(false);
 
-        perfectEffect2.SetActive(GameData.challengeInfo.perfectScore >= 3 || GameData.inGameInfo.perfectCount >= 3L);
+        perfectEffect2.SetActive(GameData.challengeInfo.perfectScore >= GameConst.ballPerfectEffectStartScore2 || GameData.inGameInfo.perfectCount >= GameConst.ballPerfectEffectStartScore2);
 
         if(perfectEffect2.activeSelf)
             MonoSingleton<EffectManager>.instance.Play(EffectType.ET_BGPerfect, MonoSingleton<CameraManager>.instance.transform);
 
-        perfectEffect.SetActive(!perfectEffect2.activeSelf && (GameData.challengeInfo.perfectScore >= 2 || GameData.inGameInfo.perfectCount >= 2L));
+        perfectEffect.SetActive(!perfectEffect2.activeSelf && (GameData.challengeInfo.perfectScore >= GameConst.ballPerfectEffectStartScore || GameData.inGameInfo.perfectCount >= GameConst.ballPerfectEffectStartScore));
     }
 
     public void Clear()

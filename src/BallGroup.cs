@@ -27,25 +27,25 @@ public class BallGroup : MonoBehaviour
 
         titleText.text = MonoSingleton<DataTableManager>.instance.Customize.Find(o => o.CumstomizeConditionType == conditionType).TitleName;
 
-        List<cCustomize_Ball> cCustomize_Ball2 = MonoSingleton<DataTableManager>.instance.Customize_Ball.FindAll(o => o.CumstomizeConditionType == conditionType);
+        List<cCustomize_Ball> customizeBallList = MonoSingleton<DataTableManager>.instance.Customize_Ball.FindAll(o => o.CumstomizeConditionType == conditionType);
 
         GameObject ballList = GameUtils_Resource.Load("UI/Customize/CustomizeBallList");
-        float scale = 0;
-        for (int i = 0; i < cCustomize_Ball2.Count; i++)
+        float itemSize = 0;
+        for (int i = 0; i < customizeBallList.Count; i++)
         {
             var tempBallList = (GameUtils_Common.AddChild<BallList>(grid.gameObject, ballList));
-            tempBallList.SetInfo(cCustomize_Ball2[i]);
-            scale = tempBallList.size;
+            tempBallList.SetInfo(customizeBallList[i]);
+            itemSize = tempBallList.size;
         }
 
         //아이콘 줄이 딱 떨어졌을 때
-        if (cCustomize_Ball2.Count % grid.constraintCount == 0)
+        if (customizeBallList.Count % grid.constraintCount == 0)
         {
-            height = cCustomize_Ball2.Count * scale / grid.constraintCount;
+            height = customizeBallList.Count * itemSize / grid.constraintCount;
         }
         else
         {
-            height = (cCustomize_Ball2.Count + (grid.constraintCount - cCustomize_Ball2.Count % grid.constraintCount)) * scale / grid.constraintCount;
+            height = (customizeBallList.Count + (grid.constraintCount - customizeBallList.Count % grid.constraintCount)) * itemSize / grid.constraintCount;
         }
 
         if (transform.GetSiblingIndex() != 0)
@@ -96,20 +96,19 @@ public class BallGroup : MonoBehaviour
         RectTransform rt = (RectTransform)transform;
 
         var index = rt.GetSiblingIndex();
-        var interval = 0f;
+        var offsetY = 0f;
 
         BallGroup[] ballGroups = transform.parent.GetComponentsInChildren<BallGroup>();
         for (int i = 0; i < index; i++)
         {
-            interval += ballGroups[i].height;
+            offsetY += ballGroups[i].height;
         }
 
         if (index != 0)
         {
-            var numInterval = this.interval;
-            interval += numInterval;
+            offsetY += interval;
         }
 
-        rt.localPosition -= new Vector3(0, interval, 0);
+        rt.localPosition -= new Vector3(0, offsetY, 0);
     }
 }

@@ -67,33 +67,33 @@ public class BasketManager : MonoSingleton<BasketManager>
         // yields 2.7.
         if (tLeft)
         {
-            var upperPos = tUpperPositionX + 2;
-            if (upperPos > 2.7f)
-                upperPos = 2.7f;
+            var upperPos = tUpperPositionX + GameConst.minIntervalCreateX;
+            if (upperPos > GameConst.basketCreateRightMaxPosX)
+                upperPos = GameConst.basketCreateRightMaxPosX;
 
-            tPositionX = Random.Range(upperPos, 2.7f);
+            tPositionX = Random.Range(upperPos, GameConst.basketCreateRightMaxPosX);
         }
         else
         {
-            var upperPos = tUpperPositionX - 2;
-            if (upperPos < -2.7f)
-                upperPos = -2.7f;
+            var upperPos = tUpperPositionX - GameConst.minIntervalCreateX;
+            if (upperPos < GameConst.basketCreateLeftMinPosX)
+                upperPos = GameConst.basketCreateLeftMinPosX;
 
-            tPositionX = Random.Range(-2.7f, upperPos);
+            tPositionX = Random.Range(GameConst.basketCreateLeftMinPosX, upperPos);
         }
 
         // Putting the basket 2.5–4.5 units above the upper one swaps their roles for the next
         // shot.
-        var tForward = Random.Range(2.5f, 4.5f);
+        var tForward = Random.Range(GameConst.basketMinCreateHeight, GameConst.basketMaxCreateHeight);
         var tPositionY = tUpper.position.y + tForward;
 
         tLower.position = new Vector3(tPositionX, tPositionY, 0);
 
-        var tValue = _Stage.BasketRotation;
+        var tRotation = _Stage.BasketRotation;
         // The tilt sign follows the side: a rotation of 20 becomes 20° when tLeft and -20°
         // otherwise.
-        tValue *= tLeft ? 1 : -1;
-        tLower.localEulerAngles = new Vector3(0, 0, tValue);
+        tRotation *= tLeft ? 1 : -1;
+        tLower.localEulerAngles = new Vector3(0, 0, tRotation);
 
         if (_Stage.StageType != StageType.ST_Null)
         {
