@@ -83,15 +83,15 @@ public class BonusGameUI : HSNotification
         else if ( Input.GetMouseButtonUp(0) )
         {
             drag = false;
-            Vector2 power = GetForce( mouse );
+            Vector2 force = GetForce( mouse );
             basket.SetScale( Vector2.zero );
-            Attack( power );
+            Attack( force );
         }
         if ( drag )
         {
-            Vector2 power = GetForce( mouse );
-            DragBasket( power );
-            basket.SetScale( power );
+            Vector2 force = GetForce( mouse );
+            DragBasket( force );
+            basket.SetScale( force );
             drag = true;
         }
     }
@@ -157,7 +157,7 @@ public class BonusGameUI : HSNotification
         {
             cBonus data = MonoSingleton<DataTableManager>.instance.Bonus.Find( o => o.BonusType == BonusType.BT_Game1 );
             MonoSingleton<BonusManager>.instance.SetNextTick(GameUtils_Common.GetCurTick()
-                + (GameUtils_Common.ToTick(28800)));
+                + (GameUtils_Common.ToTick(GameConst.intervalTickNextBonusSec)));
             MonoSingleton<BonusManager>.instance.NextBonus();
         }
 

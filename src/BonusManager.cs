@@ -75,15 +75,15 @@ public class BonusManager : MonoSingleton<BonusManager>
                     case BonusType.BT_Wait:
                         {
                             long keepSec = GetKeepSec();
-                            long remainSec = GameData.bonusInfo.startViewADTick + GameUtils_Common.ToTick(keepSec) - GameUtils_Common.GetCurTick();
-                            if (GameData.bonusInfo.viewAD && remainSec <= 0)
+                            long remainTick = GameData.bonusInfo.startViewADTick + GameUtils_Common.ToTick(keepSec) - GameUtils_Common.GetCurTick();
+                            if (GameData.bonusInfo.viewAD && remainTick <= 0)
                             {
                                 Debug.Log(GameUtils_Common.GetLog(GameData.bonusInfo.nextBonusType, " 의 지속시간이 끝났따.2"));
                                 EndBonusTime();
                             }
-                            if (GameData.bonusInfo.viewAD && remainSec > 0)
+                            if (GameData.bonusInfo.viewAD && remainTick > 0)
                             {
-                                MonoSingleton<HSNotiManager>.instance.Notify<long>(NotifyType.NT_RemainBonusTime, remainSec);
+                                MonoSingleton<HSNotiManager>.instance.Notify<long>(NotifyType.NT_RemainBonusTime, remainTick);
                             }
                         }
                         break;
@@ -141,9 +141,9 @@ public class BonusManager : MonoSingleton<BonusManager>
                 case BonusType.BT_X6:
                     return MonoSingleton<DataTableManager>.instance.Bonus.Find(o => o.BonusType == BonusType.BT_X4).GetIceValue;
                 case BonusType.BT_Wait:
-                    long remainSec = GameData.bonusInfo.nextTick - GameUtils_Common.GetCurTick();
+                    long remainTick = GameData.bonusInfo.nextTick - GameUtils_Common.GetCurTick();
 
-                    if (remainSec > 0)
+                    if (remainTick > 0)
                     {
                         return MonoSingleton<DataTableManager>.instance.Bonus.Find(o => o.BonusType == BonusType.BT_X6).GetIceValue;
                     }
@@ -170,9 +170,9 @@ public class BonusManager : MonoSingleton<BonusManager>
                 case BonusType.BT_X6:
                     return MonoSingleton<DataTableManager>.instance.Bonus.Find(o => o.BonusType == BonusType.BT_X4).IcePrefabName;
                 case BonusType.BT_Wait:
-                    long remainSec = GameData.bonusInfo.nextTick - GameUtils_Common.GetCurTick();
+                    long remainTick = GameData.bonusInfo.nextTick - GameUtils_Common.GetCurTick();
 
-                    if (remainSec > 0)
+                    if (remainTick > 0)
                     {
                         return MonoSingleton<DataTableManager>.instance.Bonus.Find(o => o.BonusType == BonusType.BT_X6).IcePrefabName;
                     }
@@ -200,9 +200,9 @@ public class BonusManager : MonoSingleton<BonusManager>
                 case BonusType.BT_X6:
                     return GameUtils_Common.ToColor(MonoSingleton<DataTableManager>.instance.Bonus.Find(o => o.BonusType == BonusType.BT_X4).HexColor);
                 case BonusType.BT_Wait:
-                    long remainSec = GameData.bonusInfo.nextTick - GameUtils_Common.GetCurTick();
+                    long remainTick = GameData.bonusInfo.nextTick - GameUtils_Common.GetCurTick();
 
-                    if (remainSec > 0)
+                    if (remainTick > 0)
                     {
                         return GameUtils_Common.ToColor(MonoSingleton<DataTableManager>.instance.Bonus.Find(o => o.BonusType == BonusType.BT_X6).HexColor);
                     }
@@ -231,9 +231,9 @@ public class BonusManager : MonoSingleton<BonusManager>
                 case BonusType.BT_X6:
                     return MonoSingleton<DataTableManager>.instance.Bonus.Find(o => o.BonusType == BonusType.BT_X4).IceImageName;
                 case BonusType.BT_Wait:
-                    long remainSec = GameData.bonusInfo.nextTick - GameUtils_Common.GetCurTick();
+                    long remainTick = GameData.bonusInfo.nextTick - GameUtils_Common.GetCurTick();
 
-                    if (remainSec > 0)
+                    if (remainTick > 0)
                     {
                         return MonoSingleton<DataTableManager>.instance.Bonus.Find(o => o.BonusType == BonusType.BT_X6).IceImageName;
                     }
@@ -260,9 +260,9 @@ public class BonusManager : MonoSingleton<BonusManager>
                 case BonusType.BT_X6:
                     return MonoSingleton<DataTableManager>.instance.Bonus.Find(o => o.BonusType == BonusType.BT_X4).KeepSec;
                 case BonusType.BT_Wait:
-                    long remainSec = GameData.bonusInfo.nextTick - GameUtils_Common.GetCurTick();
+                    long remainTick = GameData.bonusInfo.nextTick - GameUtils_Common.GetCurTick();
 
-                    if (remainSec > 0)
+                    if (remainTick > 0)
                     {
                         return MonoSingleton<DataTableManager>.instance.Bonus.Find(o => o.BonusType == BonusType.BT_X6).KeepSec;
                     }

@@ -25,28 +25,26 @@ public class CSVReader
     public List<string> ReadCSVLine()
     {
         mTemp.Clear();
-        string line = string.Empty;
-
-        line = ReadLine(true);
+        string line = ReadLine(true);
 
         if (line == null) return null;
 
         line = line.Replace(@"\n", "\n");
 
-        string[] rows = line.Split(',');
-        int row = (collumnCnt == 0) ? rows.Length : collumnCnt;
-        if (rows.Length < row) System.Array.Resize(ref rows, row);
+        string[] cells = line.Split(',');
+        int cellCount = (collumnCnt == 0) ? cells.Length : collumnCnt;
+        if (cells.Length < cellCount) System.Array.Resize(ref cells, cellCount);
 
-        for (int i = 0; i < row; ++i)
+        for (int i = 0; i < cellCount; ++i)
         {
-            if (string.IsNullOrEmpty(rows[i]))
+            if (string.IsNullOrEmpty(cells[i]))
             {
                 if (collumnCnt.Equals(0))
                     break;
 
-                rows[i] = "0";
+                cells[i] = "0";
             }
-            mTemp.Add(rows[i]);
+            mTemp.Add(cells[i]);
         }
 
         if (collumnCnt.Equals(0))

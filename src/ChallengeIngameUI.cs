@@ -98,10 +98,10 @@ public class ChallengeIngameUI : HSNotification
             }
             else
             {
-                GameObject ba
+                GameObject barrierPrefab
                     = barrierInfoList.Find( o => o.type == game.BarrierType ).barrierObj;
                 Barrier barrier = GameUtils_Common.AddChild<Barrier>( MonoSingleton<BarrierManager>.instance.challengeRoot,
-                    ba );
+                    barrierPrefab );
                 objList.Add( barrier.gameObject );
                 barrier.SetInfo( game.BarrierType, game.MoveType, game.MoveSec,
                     game.BarrierScaleX, game.BarrierScaleY, game.X, game.Y,
@@ -122,7 +122,7 @@ public class ChallengeIngameUI : HSNotification
             {
                 objList[i].GetComponent<Barrier>().SetBarrier();
             }
-            yield return new WaitForSeconds( 0.2f );
+            yield return new WaitForSeconds( GameConst.createChallengeObjectSec );
         }
     }
 
@@ -157,7 +157,7 @@ public class ChallengeIngameUI : HSNotification
     }
     internal override void OnChallengeUpdateLife()
     {
-        for ( int i = 0; i < 3; i++ )
+        for ( int i = 0; i < GameConst.challengeNormalLife; i++ )
         {
             if ( i >= lifeList.Count )
             {

@@ -53,12 +53,12 @@ public class ChallengeList : HSNotification
         List<GameData.ChallengeDetailInfo> conditionDetail = GameData.challengeInfo.infoList.FindAll( o => o.type == ui.ConditionChallengeGameType );
         List<GameData.ChallengeDetailInfo> detail = GameData.challengeInfo.infoList.FindAll( o => o.type == type );
 
-        bool openGame1 = conditionDetail.Count <= 0;
-        bool openGame2 = conditionDetail.Find( o => o.stage == ui.ConditionNum && o.clear ) != null;
-        bool time = leftTick > 0 && type == ChallengeGameType.CGT_Normal;
+        bool noCondition = conditionDetail.Count <= 0;
+        bool conditionCleared = conditionDetail.Find( o => o.stage == ui.ConditionNum && o.clear ) != null;
+        bool waiting = leftTick > 0 && type == ChallengeGameType.CGT_Normal;
         // 클리어 개수
         float clear = detail.FindAll( o => o.clear ).Count;
-        GameUtils_Common.SetActive( ( !openGame1 && !openGame2 ) || time, lockObj );
+        GameUtils_Common.SetActive( ( !noCondition && !conditionCleared ) || waiting, lockObj );
         GameUtils_Common.SetActive( !lockObj.activeSelf, open );
         slider.value = clear / detail.Count;
         sliderText.text = ( clear / detail.Count ).ToString( "0%" );

@@ -129,7 +129,7 @@ public class ChallengeManager : MonoSingleton<ChallengeManager>
     public void Restart()
     {
         MonoSingleton<ChallengeManager>.instance.GameStart();
-        GameData.challengeInfo.life = 3;
+        GameData.challengeInfo.life = GameConst.challengeNormalLife;
 
         MonoSingleton<HSNotiManager>.instance.Notify(NotifyType.NT_ChallengeUpdateLife);
     }
@@ -142,14 +142,14 @@ public class ChallengeManager : MonoSingleton<ChallengeManager>
 
     public void Clear()
     {
-		var challengeTimeOut = MonoSingleton<DataTableManager>.instance.ChallengeGame.FindAll(o => o.Num == 1);
-		var diff = challengeTimeOut.Count - GameData.challengeInfo.infoList.Count;
+		var stageFirstRows = MonoSingleton<DataTableManager>.instance.ChallengeGame.FindAll(o => o.Num == 1);
+		var diff = stageFirstRows.Count - GameData.challengeInfo.infoList.Count;
         
 		if(diff > 0)
 		{
 			// 구 유저 체크 하여 갱신 필요
 			var addedGameList = new System.Collections.Generic.List<cChallengeGame>();
-			challengeTimeOut.ForEach(o =>
+			stageFirstRows.ForEach(o =>
 			{
 				var find = GameData.challengeInfo.infoList.Find(x => x.stage == o.Stage && x.type == o.ChallengeGameType);
 
@@ -166,7 +166,7 @@ public class ChallengeManager : MonoSingleton<ChallengeManager>
 				{
 					clear = false,
 					stage = addedGameList[i].Stage,
-					type = (ChallengeGameType)addedGameList[i].ChallengeGameType
+					type = addedGameList[i].ChallengeGameType
 				});
 			}
 		}
@@ -180,7 +180,7 @@ public class ChallengeManager : MonoSingleton<ChallengeManager>
 
     internal override void OnChallengeUpdateLife()
     {
-        if (GameData.challengeInfo.life >= 3)
+        if (GameData.challengeInfo.life >= GameConst.challengeNormalLife)
         {
             return;
         }

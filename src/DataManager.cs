@@ -96,7 +96,7 @@ public class DataManager : MonoSingleton<DataManager>
             Debug.Log(GameUtils_Common.GetLog("save cloud"));
             this.SaveCloud();
 
-            yield return new WaitForSeconds(120f);
+            yield return new WaitForSeconds(GameConst.saveCloudIntervalSec);
         }
     }
 
@@ -107,7 +107,7 @@ public class DataManager : MonoSingleton<DataManager>
     /// <typeparam name="T">The 1st type parameter.</typeparam>
     public T Load<T>(LocalDataType _Type) where T : new()
     {
-        string key = "mamabearLocalData" + _Type.ToString();
+        string key = GameConst.dataKey + _Type.ToString();
 
         if (PlayerPrefs.HasKey(key) == false)
         {
@@ -137,7 +137,7 @@ public class DataManager : MonoSingleton<DataManager>
     /// <param name="_Type">Type.</param>
     public void Save(LocalDataType _Type)
     {
-        string key = "mamabearLocalData" + _Type.ToString();
+        string key = GameConst.dataKey + _Type.ToString();
         string value = string.Empty;
 
         switch (_Type)
@@ -202,7 +202,7 @@ public class DataManager : MonoSingleton<DataManager>
     /// <typeparam name="T">The 1st type parameter.</typeparam>
     private void SaveCloud<T>(T _Data, LocalDataType _Type) where T : class
     {
-        MonoSingleton<GPGSManager>.instance.SaveToCloud<T>("mamabear" + _Type, _Data, (SavedGameRequestStatus _SavedGameRequestStatus) =>
+        MonoSingleton<GPGSManager>.instance.SaveToCloud<T>(GameConst.cloudKey + _Type, _Data, (SavedGameRequestStatus _SavedGameRequestStatus) =>
         {
             if (_SavedGameRequestStatus == SavedGameRequestStatus.Success)
             {
@@ -240,7 +240,7 @@ public class DataManager : MonoSingleton<DataManager>
     /// <typeparam name="T">The 1st type parameter.</typeparam>
     private void LoadCloud<T>(LocalDataType _Type) where T : class
     {
-        MonoSingleton<GPGSManager>.instance.LoadToCloud<T>("mamabear" + _Type, (T _LoadedData, SavedGameRequestStatus _SavedGameRequestStatus) =>
+        MonoSingleton<GPGSManager>.instance.LoadToCloud<T>(GameConst.cloudKey + _Type, (T _LoadedData, SavedGameRequestStatus _SavedGameRequestStatus) =>
         {
             if (_SavedGameRequestStatus == SavedGameRequestStatus.Success)
             {
@@ -285,7 +285,7 @@ public class DataManager : MonoSingleton<DataManager>
     /// <param name="_CB">C.</param>
     public void LoadCloudOptionInfo(Action<GameData.OptionInfo> _CB)
     {
-        MonoSingleton<GPGSManager>.instance.LoadToCloud<GameData.OptionInfo>("mamabear" + LocalDataType.LDT_Option, (GameData.OptionInfo _LoadedData, SavedGameRequestStatus _SavedGameRequestStatus) =>
+        MonoSingleton<GPGSManager>.instance.LoadToCloud<GameData.OptionInfo>(GameConst.cloudKey + LocalDataType.LDT_Option, (GameData.OptionInfo _LoadedData, SavedGameRequestStatus _SavedGameRequestStatus) =>
         {
             if (_SavedGameRequestStatus == SavedGameRequestStatus.Success)
             {
@@ -315,13 +315,13 @@ public class DataManager : MonoSingleton<DataManager>
     /// </summary>
     private void Push()
     {
-        NotificationManager.SendWithAppIcon(System.TimeSpan.FromDays(2), "MamaBear", MamaString.Get(STUIndex.UI_Main_Push, 48), new Color(0, 0.6f, 1), NotificationIcon.Message);
-        NotificationManager.SendWithAppIcon(System.TimeSpan.FromDays(3), "MamaBear", MamaString.Get(STUIndex.UI_Main_Push, 72), new Color(0, 0.6f, 1), NotificationIcon.Message);
-        NotificationManager.SendWithAppIcon(System.TimeSpan.FromDays(4), "MamaBear", MamaString.Get(STUIndex.UI_Main_Push, 96), new Color(0, 0.6f, 1), NotificationIcon.Message);
-        NotificationManager.SendWithAppIcon(System.TimeSpan.FromDays(5), "MamaBear", MamaString.Get(STUIndex.UI_Main_Push, 120), new Color(0, 0.6f, 1), NotificationIcon.Message);
-        NotificationManager.SendWithAppIcon(System.TimeSpan.FromDays(6), "MamaBear", MamaString.Get(STUIndex.UI_Main_Push, 144), new Color(0, 0.6f, 1), NotificationIcon.Message);
-        NotificationManager.SendWithAppIcon(System.TimeSpan.FromDays(7), "MamaBear", MamaString.Get(STUIndex.UI_Main_Push, 168), new Color(0, 0.6f, 1), NotificationIcon.Message);
-        NotificationManager.SendWithAppIcon(System.TimeSpan.FromDays(8), "MamaBear", MamaString.Get(STUIndex.UI_Main_Push, 192), new Color(0, 0.6f, 1), NotificationIcon.Message);
-        NotificationManager.SendWithAppIcon(System.TimeSpan.FromDays(9), "MamaBear", MamaString.Get(STUIndex.UI_Main_Push, 216), new Color(0, 0.6f, 1), NotificationIcon.Message);
+        NotificationManager.SendWithAppIcon(System.TimeSpan.FromDays(GameConst.push1Day), "MamaBear", MamaString.Get(STUIndex.UI_Main_Push, 48), new Color(0, 0.6f, 1), NotificationIcon.Message);
+        NotificationManager.SendWithAppIcon(System.TimeSpan.FromDays(GameConst.push2Day), "MamaBear", MamaString.Get(STUIndex.UI_Main_Push, 72), new Color(0, 0.6f, 1), NotificationIcon.Message);
+        NotificationManager.SendWithAppIcon(System.TimeSpan.FromDays(GameConst.push3Day), "MamaBear", MamaString.Get(STUIndex.UI_Main_Push, 96), new Color(0, 0.6f, 1), NotificationIcon.Message);
+        NotificationManager.SendWithAppIcon(System.TimeSpan.FromDays(GameConst.push4Day), "MamaBear", MamaString.Get(STUIndex.UI_Main_Push, 120), new Color(0, 0.6f, 1), NotificationIcon.Message);
+        NotificationManager.SendWithAppIcon(System.TimeSpan.FromDays(GameConst.push5Day), "MamaBear", MamaString.Get(STUIndex.UI_Main_Push, 144), new Color(0, 0.6f, 1), NotificationIcon.Message);
+        NotificationManager.SendWithAppIcon(System.TimeSpan.FromDays(GameConst.push6Day), "MamaBear", MamaString.Get(STUIndex.UI_Main_Push, 168), new Color(0, 0.6f, 1), NotificationIcon.Message);
+        NotificationManager.SendWithAppIcon(System.TimeSpan.FromDays(GameConst.push7Day), "MamaBear", MamaString.Get(STUIndex.UI_Main_Push, 192), new Color(0, 0.6f, 1), NotificationIcon.Message);
+        NotificationManager.SendWithAppIcon(System.TimeSpan.FromDays(GameConst.push8Day), "MamaBear", MamaString.Get(STUIndex.UI_Main_Push, 216), new Color(0, 0.6f, 1), NotificationIcon.Message);
     }
 }
