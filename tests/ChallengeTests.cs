@@ -26,7 +26,7 @@ public class ChallengeTests : GameTest
 	static ChallengeIngameUI Play(ChallengeGameType type)
 	{
 		Tap("ChallengeButton");
-		Random.SetSeed(1); // fish: one above the second basket
+		Random.InitState(1); // fish: one above the second basket
 		Tap("ClickButton", (int)type - 1);
 		Tap("PlayButton");
 		Run(1);

@@ -60,7 +60,7 @@ public class GameFlowTests : GameTest
 		GameData.bonusInfo.viewAD = true; // the x2 ice bonus, watched just now
 		GameData.bonusInfo.startViewADTick = GameUtils_Common.GetCurTick();
 		GameData.bonusInfo.nextBonusType = BonusType.BT_X4;
-		Random.SetSeed(4); // the next stage is an ice stage
+		Random.InitState(4); // the next stage is an ice stage
 		Throw(GoalDrag);
 		var ice = Object.FindObjectOfType<Ice>();
 		Assert.Equal("Ice2(Clone)", ice.name);
@@ -79,7 +79,7 @@ public class GameFlowTests : GameTest
 	{
 		LaunchWithAds();
 		Assert.False(App.Tap("RequestSuperGuideLineButton"));
-		Random.SetSeed(17); // the next stage has a vertical barrier between the baskets
+		Random.InitState(17); // the next stage has a vertical barrier between the baskets
 		Throw(GoalDrag);
 		// A drag held toward the barrier: the guide line runs through it, the super guide line turns at it.
 		float barrier = MonoSingleton<BarrierManager>.instance.vertical.transform.position.x;

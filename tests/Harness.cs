@@ -17,7 +17,7 @@ public abstract class GameTest : IDisposable
 	{
 		PlayerPrefs.FilePath = prefs;
 		GooglePlayGames.BasicApi.SavedGame.SavedGameClient.FilePath = cloud;
-		UnityEngine.Random.SetSeed(1);
+		UnityEngine.Random.InitState(1);
 		Assets.SimpleAndroidNotifications.NotificationManager.CancelAll();
 	}
 

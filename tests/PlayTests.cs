@@ -79,7 +79,7 @@ public class PlayTests : GameTest
 	static bool Scores(cStage row, params Vector2[] throws)
 	{
 		Launch();
-		Random.SetSeed(2); // the first target far up on the left
+		Random.InitState(2); // the first target far up on the left
 		var stages = MonoSingleton<DataTableManager>.instance.Stage;
 		stages.Clear();
 		stages.Add(row);

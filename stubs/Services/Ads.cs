@@ -106,8 +106,8 @@ namespace GoogleMobileAds.Api
             Close();
         }
 
-        // Not in the plugin: the stand-in's own way to drop every handler added so far (AdsManager.View calls it
-        // before adding its handlers for the next show).
+        // Not in the plugin: the stand-in's own way to drop every handler added so far (AdsManager.InitReward and
+        // View call it before adding their handlers for the next load or show).
         public void Clear() { ClearBase(); OnAdStarted = null; OnAdRewarded = null; }
     }
 }

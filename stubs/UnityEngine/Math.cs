@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine's value types, Mathf, Random, LayerMask and inspector attributes. Plain, headless.
-// Random.SetSeed(int) is this stand-in's own call (the host and tests seed the draws with it).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -165,7 +164,7 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random rng = new System.Random();
-        public static void SetSeed(int seed) => rng = new System.Random(seed);
+        public static void InitState(int seed) => rng = new System.Random(seed);
         // ints: max excluded (min when equal); floats: both ends included.
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
         public static float Range(float min, float max) => min + (max - min) * (rng.Next(0x1000001) / 16777216f);
